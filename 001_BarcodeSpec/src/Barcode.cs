@@ -288,7 +288,7 @@ namespace Calbevan.Barcodes
 					flags |= BarcodeDrawFlags.RetainAspectRatio;
 				if (!_pixelAligned)
 					flags |= BarcodeDrawFlags.NotPixelAligned;
-				if ((_bDataInvalid || _bAddOnDataInvalid) && _invalidDataAction == InvalidDataAction.DoNothing)
+				if ((_bDataInvalid || _bAddOnDataInvalid) && _invalidDataAction == InvalidDataAction.DisplayNone)
 					flags |= BarcodeDrawFlags.DrawBackgroundOnly;
 				else if ((_bDataInvalid || _bAddOnDataInvalid) && _invalidDataAction == InvalidDataAction.DisplayTextOnly)
 					flags |= BarcodeDrawFlags.DrawTextOnly;
@@ -807,6 +807,22 @@ namespace Calbevan.Barcodes
 			if (array == null)
 				return null;
 			return new string(array);
+		}
+
+		// Where Draw put the whole symbol, its main part and its add-on (BarcodePainter)
+		internal void SetActualRectangle(float x, float y, float width, float height)
+		{
+			_rcAll = new RectangleF(x, y, width, height);
+		}
+
+		internal void SetActualMainRectangle(float x, float y, float width, float height)
+		{
+			_rcMainBar = new RectangleF(x, y, width, height);
+		}
+
+		internal void SetActualAddOnRectangle(float x, float y, float width, float height)
+		{
+			_rcAddOn = new RectangleF(x, y, width, height);
 		}
 
 		[DescriptionAttribute("Generates a barcode image and saves it to a file.")]

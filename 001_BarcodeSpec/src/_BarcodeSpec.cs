@@ -104,6 +104,26 @@ namespace Calbevan.Barcodes
 		public const uint BCS_STARTCHAR		= 0x00000008; 	// If has a start char.
 		public const uint BCS_STOPCHAR		= 0x00000010; 	// If has a stop char.
 
+		// --- names under which BarCharEnumerator reads the styles and special character indices... ---
+		public const int BCSETEC3			= -2;	// Index passed to CalcCharDef for the central character.
+		public const int BCSETEC4			= -3;	// Index passed to CalcCharDef for the stop character.
+		public const int BCSETEC5			= -4;	// Index passed to CalcCharDef for the separator character.
+		public const int BCSETEC11			= -5;	// Index passed to CalcCharDef for the second start character.
+		public const uint BCSETCENTRAL		= BCS_CENTRALCHAR;		// Emit the central character at bdCentralCharInd.
+		public const uint BCSETCHECKL		= BCS_STOPCHAR;			// Emit the stop character after the last data character.
+		public const uint BCSETDBEGIN		= BCS_SEPCHAR;			// Emit a separator between data characters.
+		public const uint BCSETCONTROL		= BCS_2STARTCHARS;		// Emit a second start character.
+		public const uint BCSETADDON		= BCS_PATCHED;			// The symbol has an add-on.
+		public const uint BCSETUPCELONG		= BCS_2BARHEIGHTS;		// Some bars are long (bdLongBars says which).
+		public const uint BCSETBAREQUAL		= BCS_1WIDTH2HEIGHTS;	// Every bar and space has width index 0.
+		public const uint BCSETDCONTINUE	= BCS_INTERLEAVED;		// Characters are taken in pairs: bars of one, spaces of the next.
+		public const uint BCSETMULTIW		= BCS_CONTINUOUS;		// No inter-character gap.
+		public const byte BCLONGBARLEFT		= 1;	// bdLongBars flag: the start character is long.
+		public const byte BCLONGBARLCHECK	= 2;	// bdLongBars flag: the stop character is long.
+		public const byte BCLONGBARRIGHTF	= 8;	// bdLongBars flag: the first data character is long.
+		public const byte BCLONGBARRIGHTL	= 16;	// bdLongBars flag: the last data character is long.
+		// ... names under which BarCharEnumerator reads the styles and special character indices.
+
 		internal byte[]		bdBarExt;		// List of various bar lengths (widths) that is selected for each character and rotates through all 4 states for any given barcode.  If has bdBarExtNum = 2, then the 2 types are selected in an alternating pattern.
 		internal byte		bdBarExtNum;	// Length of the bdBarExt list, which is usually 1.
 		internal byte		bdBottomMargin;	// Number of modules in the bottom margin of the barcode (the quiet zone-- all 4 zones must be clear).

@@ -262,7 +262,11 @@ namespace Calbevan.Barcodes
 		/// <summary>
 		/// no matter what is changed, don't restore graphics state which is set in SetupGraphics
 		/// </summary>
-		NoRestoreGraphicsState = 0x2000000L
+		NoRestoreGraphicsState = 0x2000000L,
+		/// <summary>
+		/// on screen, a module is never narrower than one device pixel
+		/// </summary>
+		ForceMinimumCellWidth = 0x4000000L
 	}
 	
 	/// <summary>

@@ -52,9 +52,9 @@ namespace Calbevan.Barcodes.Sample2
 			BarcodeTypeEnumerator enumerator = BarcodeControl.EnumerateBarcodeTypes();
 			while(enumerator.MoveNext())
 			{
-				BarcodeTypeInfo info = enumerator.Current;
+				BarcodeTypeInfo info = (BarcodeTypeInfo)enumerator.Current;
 				comboBarcodeType.Items.Add(info);
-				if(info.BarcodeType == BarcodeType.UPC)
+				if(info.BarcodeType == BarcodeType.UPCA)
 				{
 					comboBarcodeType.SelectedIndex = i;
 				}
@@ -85,7 +85,7 @@ namespace Calbevan.Barcodes.Sample2
 				{
 					BarcodeDrawFlags drawFlags = (BarcodeDrawFlags)members[i].GetValue(null);
 					BarcodeDrawFlags flagsWithoutDpiFlag = drawFlags;
-					if(flagsWithoutDpiFlag != BarcodeDrawFlags.SkipColors && flagsWithoutDpiFlag != BarcodeDrawFlags.DoNotUseDefaultStringPositions)
+					if(flagsWithoutDpiFlag != BarcodeDrawFlags.NoDrawBackground && flagsWithoutDpiFlag != BarcodeDrawFlags.NoStretchText)
 					{
 						listboxProperties.Items.Add(drawFlags);
 						if( (drawFlags & originalDrawFlags) != 0)
@@ -97,7 +97,7 @@ namespace Calbevan.Barcodes.Sample2
 			}
 
 			// Set invalid data behaviour to skip it
-			barcodeControl1.InvalidDataAction = InvalidDataAction.DontDrawData;
+			barcodeControl1.InvalidDataAction = InvalidDataAction.DisplayNone;
 		}
 
 		/// <summary>
@@ -406,7 +406,7 @@ namespace Calbevan.Barcodes.Sample2
 				g.PageScale = 0.01f; // 1 unit in the graphics coordinate system equals 1/100 inch
 				g.DrawRectangle(Pens.Blue, drawingRect.X, drawingRect.Y, drawingRect.Width, drawingRect.Height);
 			}
-			barcodeControl1.Draw(g, drawingRect, GraphicsUnit.Inch, 0.01f, barcodeControl1.Orientation, barcodeControl1.Font, barcodeControl1.ForeColor, barcodeControl1.BackColor, _drawFlags | BarcodeDrawFlags.DoNotUseDefaultStringPositions , null);
+			barcodeControl1.Draw(g, drawingRect, GraphicsUnit.Inch, 0.01f, barcodeControl1.Orientation, barcodeControl1.Font, barcodeControl1.ForeColor, barcodeControl1.BackColor, _drawFlags | BarcodeDrawFlags.NoStretchText , null);
 			if(onScreen)
 			{
 				HiliteRectangles(g);
@@ -502,12 +502,12 @@ namespace Calbevan.Barcodes.Sample2
 
 		private void comboBarcodeType_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			barcodeControl1.BarcodeType = (BarcodeType) (comboBarcodeType.SelectedIndex + 1);
+			barcodeControl1.BarcodeType = ((BarcodeTypeInfo) comboBarcodeType.SelectedItem).BarcodeType;
 			barcodeControl1.UseDefaultData();
 			barcodeControl1.UseDefaultAddOnData();
 			editData.Text = barcodeControl1.Data;
 			editAddOnData.Text = barcodeControl1.AddOnData;
-			if(((int)barcodeControl1.Characteristics & (int)BarcodeTypeCharacteristics.AddOns) != 0)
+			if(((int)barcodeControl1.Characteristics & (int)BarcodeCharacteristics.HasAddOn) != 0)
 			{
 				checkHiliteAddOn.Enabled = true;
 			}

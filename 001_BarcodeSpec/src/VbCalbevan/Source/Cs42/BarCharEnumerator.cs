@@ -259,9 +259,9 @@ namespace Calbevan.Barcodes
 								{
 									uint stripe = recCharDef3.BCGETSTRIPE(nextChar);
 									stripe = CharDef._BCTURNSTRIPETOSPACE(stripe);
-									charDef._BCSETSTRIPE(nextChar * 2, stripe);
-									stripe = recCharDef2.BCGETSTRIPE(nextChar);
 									charDef._BCSETSTRIPE(nextChar * 2 + 1, stripe);
+									stripe = recCharDef2.BCGETSTRIPE(nextChar);
+									charDef._BCSETSTRIPE(nextChar * 2, stripe);
 								}
 
 								_cPrevChars += 2;
