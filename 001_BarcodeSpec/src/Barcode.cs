@@ -558,6 +558,7 @@ namespace Calbevan.Barcodes
 					g.ResetTransform();
 					break;
 			}
+			BarcodePainter.CarryPageInWorldTransform(g);
 			angle = 0;
 			switch (orientation)
 			{

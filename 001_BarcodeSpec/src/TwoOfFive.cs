@@ -146,9 +146,17 @@ namespace Calbevan.Barcodes
 			bdCharsetSel2	= null;
 		}
 
+		// the pairing path reads a digit's stripes directly: a digit is handed out knowing its number of stripes
 		public override CharDef CalcCharDef(CharDef[][] aaABC, byte[] aCharsetSel, char[] text, int ind)
 		{
-			return C2of5.s_CalcCharDef(aaABC, aCharsetSel, text, ind);
+			CharDef charDef = C2of5.s_CalcCharDef(aaABC, aCharsetSel, text, ind);
+			if (ind < 0 || charDef == null)
+				return charDef;
+
+			CharDef digit = new CharDef();
+			digit.CopyFrom(charDef);
+			digit._BCSETNUMSTRIPE(bdCharBitNum);
+			return digit;
 		}
 
 		// modulo 10 check digit, weight 3 on the digit next to the check digit

@@ -2,6 +2,7 @@ namespace Calbevan.Barcodes
 {
 	using System;
 	using System.Drawing;
+	using System.Drawing.Drawing2D;
 
 	internal partial class BarcodePainter
 	{
@@ -11,6 +12,42 @@ namespace Calbevan.Barcodes
 		 * Works out the size of one module along x and y (_vxUPM / _vxd, _vyUPM / _vyd) and where the whole symbol,
 		 * quiet zones included, lands inside _rectOrig (_vrcActualRect, _vrcActualRect2).
 		 */
+		/// <summary>Device pixels per page unit: the page unit and scale.</summary>
+		internal static float PixelsPerPageUnit(Graphics g)
+		{
+			float scale = g.PageScale;
+			switch (g.PageUnit)
+			{
+				case GraphicsUnit.Point:
+					return scale * g.DpiX / 72f;
+				case GraphicsUnit.Inch:
+					return scale * g.DpiX;
+				case GraphicsUnit.Document:
+					return scale * g.DpiX / 300f;
+				case GraphicsUnit.Millimeter:
+					return scale * g.DpiX / 25.4f;
+				default:
+					return scale;
+			}
+		}
+
+		/// <summary>Under Mono, whose libgdiplus leaves the page scale out of fills and the page unit out of text, carries
+		/// both in the world transform and draws in pixels.</summary>
+		internal static void CarryPageInWorldTransform(Graphics g)
+		{
+			float factor = PixelsPerPageUnit(g);
+			if (Type.GetType("Mono.Runtime") == null || factor == 1f)
+			{
+				return;
+			}
+
+			Matrix m = g.Transform;
+			m.Multiply(new Matrix(factor, 0f, 0f, factor, 0f, 0f), MatrixOrder.Append);
+			g.PageUnit = GraphicsUnit.Pixel;
+			g.PageScale = 1f;
+			g.Transform = m;
+		}
+
 		/// <summary>Calculates the module size and the rectangle the symbol occupies.</summary>
 		private void CalcActualRect()
 		{
@@ -18,22 +55,7 @@ namespace Calbevan.Barcodes
 
 			// Device pixels per Graphics unit along x: the world transform, then the page unit and scale.
 			float[] m = _g.Transform.Elements;
-			float pixelsPerUnit = (float)Math.Sqrt(m[0] * m[0] + m[1] * m[1]) * _g.PageScale;
-			switch (_g.PageUnit)
-			{
-				case GraphicsUnit.Point:
-					pixelsPerUnit *= _g.DpiX / 72f;
-					break;
-				case GraphicsUnit.Inch:
-					pixelsPerUnit *= _g.DpiX;
-					break;
-				case GraphicsUnit.Document:
-					pixelsPerUnit *= _g.DpiX / 300f;
-					break;
-				case GraphicsUnit.Millimeter:
-					pixelsPerUnit *= _g.DpiX / 25.4f;
-					break;
-			}
+			float pixelsPerUnit = (float)Math.Sqrt(m[0] * m[0] + m[1] * m[1]) * PixelsPerPageUnit(_g);
 
 			// Width of the symbol spread over the rectangle.
 			_vxUPM = _rectOrig.Width;

@@ -1,0 +1,67 @@
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Calbevan.Barcodes.Tests
+{
+	/// <summary>Both samples, as their Main starts them, draw a barcode for every type in their lists.</summary>
+	public class SampleTests
+	{
+		private static object Field(Form form, string name)
+		{
+			return form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+		}
+
+		// Paints the form as Windows Forms would, and counts the dark pixels of its drawing area (40, 80, 180, 60 hundredths of an inch).
+		private static int PaintDarkPixels(Form form)
+		{
+			using (Bitmap bmp = new Bitmap(form.ClientSize.Width, form.ClientSize.Height))
+			{
+				using (Graphics g = Graphics.FromImage(bmp))
+				{
+					g.Clear(Color.White);
+					form.GetType().GetMethod("OnPaint", BindingFlags.NonPublic | BindingFlags.Instance)
+						.Invoke(form, new object[] { new PaintEventArgs(g, form.ClientRectangle) });
+				}
+				int dark = 0;
+				for (int x = 38; x < 211; x++)
+					for (int y = 77; y < 134; y++)
+						if (bmp.GetPixel(x, y).GetBrightness() < 0.3f)
+							dark++;
+				return dark;
+			}
+		}
+
+		[Fact]
+		public void Sample1_draws_every_type_in_its_list()
+		{
+			using (Form form = new Calbevan.Barcodes.Sample1.Form1())
+			{
+				ListBox list = (ListBox)Field(form, "ListBoxBarcodeType");
+				for (int i = 0; i < list.Items.Count; i++)
+				{
+					list.SelectedIndex = i;
+					Assert.True(PaintDarkPixels(form) > 300, list.Items[i].ToString());
+				}
+			}
+		}
+
+		[Fact]
+		public void Sample2_draws_every_type_in_its_list()
+		{
+			using (Form form = new Calbevan.Barcodes.Sample2.Form1())
+			{
+				ComboBox combo = (ComboBox)Field(form, "comboBarcodeType");
+				Assert.Equal(31, combo.Items.Count);
+				for (int i = 0; i < combo.Items.Count; i++)
+				{
+					combo.SelectedIndex = i;
+					BarcodeControl control = (BarcodeControl)Field(form, "barcodeControl1");
+					Assert.Equal(((BarcodeTypeInfo)combo.Items[i]).BarcodeType, control.BarcodeType);
+					Assert.True(PaintDarkPixels(form) > 300, combo.Items[i].ToString());
+				}
+			}
+		}
+	}
+}
