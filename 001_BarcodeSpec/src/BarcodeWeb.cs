@@ -84,7 +84,8 @@ namespace Calbevan.Barcodes
 
 			// Some encoders need a stream they can seek in.
 			MemoryStream ms = new MemoryStream();
-			barcode.MakeImage(format, s_Int(qs["width"], 1), s_Int(qs["height"], 40), qs["isbarwidth"] != "False", qs["transparent"] == "True", qs["textonly"], ms);
+			string textOnly = string.IsNullOrEmpty(qs["textonly"]) ? null : qs["textonly"];
+			barcode.MakeImage(format, s_Int(qs["width"], 1), s_Int(qs["height"], 40), qs["isbarwidth"] != "False", qs["transparent"] == "True", textOnly, ms);
 
 			response.ContentType = Barcode.ImageFormatToMimeType(format);
 			response.BinaryWrite(ms.ToArray());
