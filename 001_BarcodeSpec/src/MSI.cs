@@ -93,6 +93,16 @@ namespace Calbevan.Barcodes
 			return (char)('0' + (10 - sum%10)%10);
 		}
 
+		// modulo 10 check digit over the data and the spec's first check digit
+		public static char s_Calc2ndCheckChar(BarcodeSpec spec, char[] acText, int cc)
+		{
+			char[] text = new char[cc+1];
+			Array.Copy(acText, text, cc);
+			text[cc] = spec.CalcCheckChar(acText, cc);
+
+			return s_CalcMod10(text, cc+1);
+		}
+
 		// modulo 11 check digit, weights 2 to 7 from the right; 10 is kept in a special character (bit 0x80)
 		public static char s_CalcMod11(char[] acText, int cc)
 		{
@@ -111,50 +121,15 @@ namespace Calbevan.Barcodes
 	/// <summary>
 	/// MSI/Plessey Check 10 barcode symbology
 	/// </summary>
-	internal class MsiCheck10 : BarcodeSpec
+	internal class MsiCheck10 : MSI
 	{
-		public const string name = "MSI/Plessey Check 10";	// type name of barcode
+		public new const string name = "MSI/Plessey Check 10";	// type name of barcode
 
 		public MsiCheck10()
 		{
 			bdType			 = BarcodeType.MSIPLESSEYCHECK10;	// type of barcode
 			bdTypeName		 = name;	// type name of barcode
-			bdStyle			 = BCS_CONTINUOUS | BCS_STARTCHAR | BCS_STOPCHAR | BCS_CHECKCHAR;	// Flags
-			bdLongBars		 = 0;		// number of long bars(without start and stop)
-			bdCharBitNum	 = 8;		// number of bits of each character
-			bdCharNum		 = 10;		// number of charaters in the barcode character set
-			bdTextLen		 = 0;		// number of data characters pre-defined by Barcode Formula
-			
-			bdCentralCharInd = 0;		// index of central character(non-latin char level 2)
-
-			bdBarExtNum	= 2;			// number of bar extension types 
-			bdBarExt	= new byte[]{1, 2, 0, 0};// bar extension types
-			bdSpaceExtNum = 2;			// number of space extension types
-			bdSpaceExt	= new byte[]{1, 2, 0, 0};// space extension types
-			bdInterCharExt = 0;			// initial overall extension of bars and spaces
-			
-			// margins
-			bdLeftMargin	= 12;	// number of modules of the left margin
-			bdTopMargin		= 1;	// number of modules of the top margin
-			bdRightMargin	= 12;	// number of modules of the right margin
-			bdBottomMargin	= 1;	// number of modules of the bottom margin
-			
-			bdCentralMargin	= 0;	// number of modules of the gap between main segment and add-on segment
-
-			// character set definitions
-			bdCharset		= new CharDef[][]{MSI._chardef_msi, null, null};
-			bdCharsetSel	= null;
-
-			bdStyle2		= 0;		// Flags	
-			bdTextLen2		= 0;		// number of data characters in the second part pre-defined by Barcode Formula
-
-			bdCharset2		= null;
-			bdCharsetSel2	= null;
-		}
-
-		public override CharDef CalcCharDef(CharDef[][] aaABC, byte[] aCharsetSel, char[] text, int ind)
-		{
-			return C2of5.s_CalcCharDef(aaABC, aCharsetSel, text, ind);
+			bdStyle			|= BCS_CHECKCHAR;	// Flags
 		}
 
 		public override char CalcCheckChar(char[] acText, int cc)
@@ -166,115 +141,36 @@ namespace Calbevan.Barcodes
 	/// <summary>
 	/// MSI/Plessey Check 10/10 barcode symbology
 	/// </summary>
-	internal class MsiCheck1010 : BarcodeSpec
+	internal class MsiCheck1010 : MsiCheck10
 	{
-		public const string name = "MSI/Plessey Check 10/10";	// type name of barcode
+		public new const string name = "MSI/Plessey Check 10/10";	// type name of barcode
 
 		public MsiCheck1010()
 		{
 			bdType			 = BarcodeType.MSIPLESSEYCHECK1010;	// type of barcode
 			bdTypeName		 = name;	// type name of barcode
-			bdStyle			 = BCS_CONTINUOUS | BCS_STARTCHAR | BCS_STOPCHAR | BCS_CHECKCHAR | BCS_2CHECKCHARS;	// Flags
-			bdLongBars		 = 0;		// number of long bars(without start and stop)
-			bdCharBitNum	 = 8;		// number of bits of each character
-			bdCharNum		 = 10;		// number of charaters in the barcode character set
-			bdTextLen		 = 0;		// number of data characters pre-defined by Barcode Formula
-			
-			bdCentralCharInd = 0;		// index of central character(non-latin char level 2)
-
-			bdBarExtNum	= 2;			// number of bar extension types 
-			bdBarExt	= new byte[]{1, 2, 0, 0};// bar extension types
-			bdSpaceExtNum = 2;			// number of space extension types
-			bdSpaceExt	= new byte[]{1, 2, 0, 0};// space extension types
-			bdInterCharExt = 0;			// initial overall extension of bars and spaces
-			
-			// margins
-			bdLeftMargin	= 12;	// number of modules of the left margin
-			bdTopMargin		= 1;	// number of modules of the top margin
-			bdRightMargin	= 12;	// number of modules of the right margin
-			bdBottomMargin	= 1;	// number of modules of the bottom margin
-			
-			bdCentralMargin	= 0;	// number of modules of the gap between main segment and add-on segment
-
-			// character set definitions
-			bdCharset		= new CharDef[][]{MSI._chardef_msi, null, null};
-			bdCharsetSel	= null;
-
-			bdStyle2		= 0;		// Flags	
-			bdTextLen2		= 0;		// number of data characters in the second part pre-defined by Barcode Formula
-
-			bdCharset2		= null;
-			bdCharsetSel2	= null;
-		}
-
-		public override CharDef CalcCharDef(CharDef[][] aaABC, byte[] aCharsetSel, char[] text, int ind)
-		{
-			return C2of5.s_CalcCharDef(aaABC, aCharsetSel, text, ind);
-		}
-
-		public override char CalcCheckChar(char[] acText, int cc)
-		{
-			return MSI.s_CalcMod10(acText, cc);
+			bdStyle			|= BCS_2CHECKCHARS;	// Flags
 		}
 
 		// modulo 10 over the data and the first check digit
 		public override char Calc2ndCheckChar(char[] acText, int cc)
 		{
-			char[] text = new char[cc+1];
-			Array.Copy(acText, text, cc);
-			text[cc] = CalcCheckChar(acText, cc);
-
-			return MSI.s_CalcMod10(text, cc+1);
+			return MSI.s_Calc2ndCheckChar(this, acText, cc);
 		}
 	}
 
 	/// <summary>
 	/// MSI/Plessey Check 11 barcode symbology
 	/// </summary>
-	internal class MsiCheck11 : BarcodeSpec
+	internal class MsiCheck11 : MSI
 	{
-		public const string name = "MSI/Plessey Check 11";	// type name of barcode
+		public new const string name = "MSI/Plessey Check 11";	// type name of barcode
 
 		public MsiCheck11()
 		{
 			bdType			 = BarcodeType.MSIPLESSEYCHECK11;	// type of barcode
 			bdTypeName		 = name;	// type name of barcode
-			bdStyle			 = BCS_CONTINUOUS | BCS_STARTCHAR | BCS_STOPCHAR | BCS_CHECKCHAR;	// Flags
-			bdLongBars		 = 0;		// number of long bars(without start and stop)
-			bdCharBitNum	 = 8;		// number of bits of each character
-			bdCharNum		 = 10;		// number of charaters in the barcode character set
-			bdTextLen		 = 0;		// number of data characters pre-defined by Barcode Formula
-			
-			bdCentralCharInd = 0;		// index of central character(non-latin char level 2)
-
-			bdBarExtNum	= 2;			// number of bar extension types 
-			bdBarExt	= new byte[]{1, 2, 0, 0};// bar extension types
-			bdSpaceExtNum = 2;			// number of space extension types
-			bdSpaceExt	= new byte[]{1, 2, 0, 0};// space extension types
-			bdInterCharExt = 0;			// initial overall extension of bars and spaces
-			
-			// margins
-			bdLeftMargin	= 12;	// number of modules of the left margin
-			bdTopMargin		= 1;	// number of modules of the top margin
-			bdRightMargin	= 12;	// number of modules of the right margin
-			bdBottomMargin	= 1;	// number of modules of the bottom margin
-			
-			bdCentralMargin	= 0;	// number of modules of the gap between main segment and add-on segment
-
-			// character set definitions
-			bdCharset		= new CharDef[][]{MSI._chardef_msi, null, null};
-			bdCharsetSel	= null;
-
-			bdStyle2		= 0;		// Flags	
-			bdTextLen2		= 0;		// number of data characters in the second part pre-defined by Barcode Formula
-
-			bdCharset2		= null;
-			bdCharsetSel2	= null;
-		}
-
-		public override CharDef CalcCharDef(CharDef[][] aaABC, byte[] aCharsetSel, char[] text, int ind)
-		{
-			return C2of5.s_CalcCharDef(aaABC, aCharsetSel, text, ind);
+			bdStyle			|= BCS_CHECKCHAR;	// Flags
 		}
 
 		public override char CalcCheckChar(char[] acText, int cc)
@@ -286,65 +182,21 @@ namespace Calbevan.Barcodes
 	/// <summary>
 	/// MSI/Plessey Check 11/10 barcode symbology
 	/// </summary>
-	internal class MsiCheck1110 : BarcodeSpec
+	internal class MsiCheck1110 : MsiCheck11
 	{
-		public const string name = "MSI/Plessey Check 11/10";	// type name of barcode
+		public new const string name = "MSI/Plessey Check 11/10";	// type name of barcode
 
 		public MsiCheck1110()
 		{
 			bdType			 = BarcodeType.MSIPLESSEYCHECK1110;	// type of barcode
 			bdTypeName		 = name;	// type name of barcode
-			bdStyle			 = BCS_CONTINUOUS | BCS_STARTCHAR | BCS_STOPCHAR | BCS_CHECKCHAR | BCS_2CHECKCHARS;	// Flags
-			bdLongBars		 = 0;		// number of long bars(without start and stop)
-			bdCharBitNum	 = 8;		// number of bits of each character
-			bdCharNum		 = 10;		// number of charaters in the barcode character set
-			bdTextLen		 = 0;		// number of data characters pre-defined by Barcode Formula
-			
-			bdCentralCharInd = 0;		// index of central character(non-latin char level 2)
-
-			bdBarExtNum	= 2;			// number of bar extension types 
-			bdBarExt	= new byte[]{1, 2, 0, 0};// bar extension types
-			bdSpaceExtNum = 2;			// number of space extension types
-			bdSpaceExt	= new byte[]{1, 2, 0, 0};// space extension types
-			bdInterCharExt = 0;			// initial overall extension of bars and spaces
-			
-			// margins
-			bdLeftMargin	= 12;	// number of modules of the left margin
-			bdTopMargin		= 1;	// number of modules of the top margin
-			bdRightMargin	= 12;	// number of modules of the right margin
-			bdBottomMargin	= 1;	// number of modules of the bottom margin
-			
-			bdCentralMargin	= 0;	// number of modules of the gap between main segment and add-on segment
-
-			// character set definitions
-			bdCharset		= new CharDef[][]{MSI._chardef_msi, null, null};
-			bdCharsetSel	= null;
-
-			bdStyle2		= 0;		// Flags	
-			bdTextLen2		= 0;		// number of data characters in the second part pre-defined by Barcode Formula
-
-			bdCharset2		= null;
-			bdCharsetSel2	= null;
-		}
-
-		public override CharDef CalcCharDef(CharDef[][] aaABC, byte[] aCharsetSel, char[] text, int ind)
-		{
-			return C2of5.s_CalcCharDef(aaABC, aCharsetSel, text, ind);
-		}
-
-		public override char CalcCheckChar(char[] acText, int cc)
-		{
-			return MSI.s_CalcMod11(acText, cc);
+			bdStyle			|= BCS_2CHECKCHARS;	// Flags
 		}
 
 		// modulo 10 over the data and the first check digit
 		public override char Calc2ndCheckChar(char[] acText, int cc)
 		{
-			char[] text = new char[cc+1];
-			Array.Copy(acText, text, cc);
-			text[cc] = CalcCheckChar(acText, cc);
-
-			return MSI.s_CalcMod10(text, cc+1);
+			return MSI.s_Calc2ndCheckChar(this, acText, cc);
 		}
 	}
 }
