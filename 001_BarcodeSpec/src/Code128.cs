@@ -256,106 +256,49 @@ namespace Calbevan.Barcodes
 	/// <summary>
 	/// Code 128 character set B barcode symbology: printable ASCII
 	/// </summary>
-	internal class Code128B : BarcodeSpec
+	internal class Code128B : Code128A
 	{
 		public Code128B()
 		{
 			bdType			 = BarcodeType.CODE128B;	// type of barcode
 			bdTypeName		 = "Code-128 B";	// type name of barcode
-			bdStyle			 = BCS_CONTINUOUS | BCS_STARTCHAR | BCS_STOPCHAR | BCS_CHECKCHAR | BCS_CASESENSITIVE;	// Flags
-			bdLongBars		 = 0;		// number of long bars(without start and stop)
-			bdCharBitNum	 = 11;		// number of bits of each character
 			bdCharNum		 = 96;		// number of charaters in the barcode character set
-			bdTextLen		 = 0;		// number of data characters pre-defined by Barcode Formula
-			
-			bdCentralCharInd = 0;		// index of central character(non-latin char level 2)
-
-			bdBarExtNum	= 1;			// number of bar extension types 
-			bdBarExt	= new byte[]{1, 0, 0, 0};// bar extension types
-			bdSpaceExtNum = 1;			// number of space extension types
-			bdSpaceExt	= new byte[]{1, 0, 0, 0};// space extension types
-			bdInterCharExt = 0;			// initial overall extension of bars and spaces
-			
-			// margins
-			bdLeftMargin	= 10;	// number of modules of the left margin
-			bdTopMargin		= 1;	// number of modules of the top margin
-			bdRightMargin	= 10;	// number of modules of the right margin
-			bdBottomMargin	= 1;	// number of modules of the bottom margin
-			
-			bdCentralMargin	= 0;	// number of modules of the gap between main segment and add-on segment
-
-			// character set definitions
-			bdCharset		= new CharDef[][]{Code128A._chardef_code128b, null, null};
-			bdCharsetSel	= null;
-
-			bdStyle2		= 0;		// Flags	
-			bdTextLen2		= 0;		// number of data characters in the second part pre-defined by Barcode Formula
-
-			bdCharset2		= null;
-			bdCharsetSel2	= null;
+			bdCharset		= new CharDef[][]{_chardef_code128b, null, null};	// character set definitions
 		}
 
 		public override CharDef CalcCharDef(CharDef[][] aaABC, byte[] aCharsetSel, char[] text, int ind)
 		{
-			return Code128A.s_CalcCharDef(aaABC, text, ind, 'B');
+			return s_CalcCharDef(aaABC, text, ind, 'B');
 		}
 
 		public override char CalcCheckChar(char[] acText, int cc)
 		{
-			return Code128A.s_CalcCheckChar(acText, cc, 104, 'B', 0 != (bdStyle & BCS_2STARTCHARS));
+			return s_CalcCheckChar(acText, cc, 104, 'B', 0 != (bdStyle & BCS_2STARTCHARS));
 		}
 	}
 
 	/// <summary>
 	/// Code 128 character set C barcode symbology: pairs of digits
 	/// </summary>
-	internal class Code128C : BarcodeSpec
+	internal class Code128C : Code128A
 	{
 		public Code128C()
 		{
 			bdType			 = BarcodeType.CODE128C;	// type of barcode
 			bdTypeName		 = "Code-128 C";	// type name of barcode
-			bdStyle			 = BCS_CONTINUOUS | BCS_STARTCHAR | BCS_STOPCHAR | BCS_CHECKCHAR;	// Flags
-			bdLongBars		 = 0;		// number of long bars(without start and stop)
-			bdCharBitNum	 = 11;		// number of bits of each character
+			bdStyle			&= ~BCS_CASESENSITIVE;	// digits only
 			bdCharNum		 = 10;		// number of charaters in the barcode character set
-			bdTextLen		 = 0;		// number of data characters pre-defined by Barcode Formula
-			
-			bdCentralCharInd = 0;		// index of central character(non-latin char level 2)
-
-			bdBarExtNum	= 1;			// number of bar extension types 
-			bdBarExt	= new byte[]{1, 0, 0, 0};// bar extension types
-			bdSpaceExtNum = 1;			// number of space extension types
-			bdSpaceExt	= new byte[]{1, 0, 0, 0};// space extension types
-			bdInterCharExt = 0;			// initial overall extension of bars and spaces
-			
-			// margins
-			bdLeftMargin	= 10;	// number of modules of the left margin
-			bdTopMargin		= 1;	// number of modules of the top margin
-			bdRightMargin	= 10;	// number of modules of the right margin
-			bdBottomMargin	= 1;	// number of modules of the bottom margin
-			
-			bdCentralMargin	= 0;	// number of modules of the gap between main segment and add-on segment
-
-			// character set definitions
-			bdCharset		= new CharDef[][]{Code128A._chardef_code128c, null, null};
-			bdCharsetSel	= null;
-
-			bdStyle2		= 0;		// Flags	
-			bdTextLen2		= 0;		// number of data characters in the second part pre-defined by Barcode Formula
-
-			bdCharset2		= null;
-			bdCharsetSel2	= null;
+			bdCharset		= new CharDef[][]{_chardef_code128c, null, null};	// character set definitions
 		}
 
 		public override CharDef CalcCharDef(CharDef[][] aaABC, byte[] aCharsetSel, char[] text, int ind)
 		{
-			return Code128A.s_CalcCharDef(aaABC, text, ind, 'C');
+			return s_CalcCharDef(aaABC, text, ind, 'C');
 		}
 
 		public override char CalcCheckChar(char[] acText, int cc)
 		{
-			return Code128A.s_CalcCheckChar(acText, cc, 105, 'C', 0 != (bdStyle & BCS_2STARTCHARS));
+			return s_CalcCheckChar(acText, cc, 105, 'C', 0 != (bdStyle & BCS_2STARTCHARS));
 		}
 
 		// digits are taken in pairs: an odd count is invalid

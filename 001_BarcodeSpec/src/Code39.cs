@@ -145,48 +145,13 @@ namespace Calbevan.Barcodes
 	/// <summary>
 	/// Code 39 barcode symbology with a modulo 43 check character
 	/// </summary>
-	internal class Code39Check : BarcodeSpec
+	internal class Code39Check : Code39
 	{
 		public Code39Check()
 		{
 			bdType			 = BarcodeType.CODE39CHECK;	// type of barcode
 			bdTypeName		 = "Code 39 Check";	// type name of barcode
-			bdStyle			 = BCS_STARTCHAR | BCS_STOPCHAR | BCS_CHECKCHAR;	// Flags
-			bdLongBars		 = 0;		// number of long bars(without start and stop)
-			bdCharBitNum	 = 9;		// number of bits of each character
-			bdCharNum		 = 43;		// number of charaters in the barcode character set
-			bdTextLen		 = 0;		// number of data characters pre-defined by Barcode Formula
-			
-			bdCentralCharInd = 0;		// index of central character(non-latin char level 2)
-
-			bdBarExtNum	= 2;			// number of bar extension types 
-			bdBarExt	= new byte[]{1, 3, 0, 0};// bar extension types
-			bdSpaceExtNum = 2;			// number of space extension types
-			bdSpaceExt	= new byte[]{1, 3, 0, 0};// space extension types
-			bdInterCharExt = 1;			// initial overall extension of bars and spaces
-			
-			// margins
-			bdLeftMargin	= 10;	// number of modules of the left margin
-			bdTopMargin		= 1;	// number of modules of the top margin
-			bdRightMargin	= 10;	// number of modules of the right margin
-			bdBottomMargin	= 1;	// number of modules of the bottom margin
-			
-			bdCentralMargin	= 0;	// number of modules of the gap between main segment and add-on segment
-
-			// character set definitions
-			bdCharset		= new CharDef[][]{Code39._chardef_code39, null, null};
-			bdCharsetSel	= null;
-
-			bdStyle2		= 0;		// Flags	
-			bdTextLen2		= 0;		// number of data characters in the second part pre-defined by Barcode Formula
-
-			bdCharset2		= null;
-			bdCharsetSel2	= null;
-		}
-
-		public override CharDef CalcCharDef(CharDef[][] aaABC, byte[] aCharsetSel, char[] text, int ind)
-		{
-			return Code39.s_CalcCharDef(aaABC, aCharsetSel, text, ind);
+			bdStyle			|= BCS_CHECKCHAR;	// Flags
 		}
 
 		public override char CalcCheckChar(char[] acText, int cc)

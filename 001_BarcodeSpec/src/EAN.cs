@@ -296,39 +296,17 @@ namespace Calbevan.Barcodes
 	/// <summary>
 	/// EAN-13 + 2 barcode symbology
 	/// </summary>
-	internal class EAN13_2 : BarcodeSpec
+	internal class EAN13_2 : EAN13
 	{
 		// constructor
 		public EAN13_2()
 		{
 			bdType			 = BarcodeType.EAN13_2;	// type of barcode
 			bdTypeName		 = "EAN-13 + 2";	// type name of barcode
-			bdStyle			 = 3902;		// style
-			bdLongBars		 = 7;		// long bars: start, stop and central characters
-			bdCharBitNum	 = 7;		// bit number of each char
-			bdCharNum		 = 10;		// number of charaters in the barcode character set
-			bdTextLen		 = 13;		// number of data characters pre-defined by Barcode Formula
-			
-			bdCentralCharInd = 7;		// index of central character
+			bdStyle			|= BCS_PATCHED;	// style: with an add-on
 
-			bdBarExtNum		 = 1;			// number of bar extension types 
-			bdBarExt		 = new byte[]{1, 0, 0, 0};// bar extension types
-			bdSpaceExtNum	 = 1;			// number of space extension types
-			bdSpaceExt		 = new byte[]{1, 0, 0, 0};// space extension types
-			bdInterCharExt	 = 0;			// initial overall extension of bars and spaces
-
-			bdLeftMargin	= 11;	// number of modules of the left margin
-			bdTopMargin		= 1;	// number of modules of the top margin
 			bdRightMargin	= 5;	// number of modules of the right margin
-			bdBottomMargin	= 1;	// number of modules of the bottom margin
-			
 			bdCentralMargin	= 9;	// number of modules of the gap between main segment and add-on segment
-
-			// character set definitions
-			bdCharset		= new CharDef[][]{EANUPC._chardef_eana,
-												EANUPC._chardef_eanb,
-												EANUPC._chardef_eanc};
-			bdCharsetSel	= EANUPC._ean_sel;
 
 			bdStyle2		= 206;		// Flags	
 			bdTextLen2		= 2;		// number of data characters in the second part pre-defined by Barcode Formula
@@ -338,58 +316,26 @@ namespace Calbevan.Barcodes
 			bdCharsetSel2	= EANUPC._add2_sel;
 		}
 
-		public override CharDef CalcCharDef(CharDef[][] aaABC, byte[] aCharsetSel, char[] text, int ind)
-		{
-			return EANUPC.s_CalcCharDef(aaABC, aCharsetSel, text, ind);
-		}
-
 		public override CharDef CalcCharDef2(CharDef[][] aaABC, byte[] aCharsetSel, char[] text, int ind)
 		{
 			return EANUPC.s_CalcAdd2CharDef(aaABC, aCharsetSel, text, ind);
-		}
-
-		public override char CalcCheckChar(char[] acText, int cc)
-		{	
-			return EANUPC.s_CalcCheckChar(acText, cc);
 		}
 	}
 
 	/// <summary>
 	/// EAN-13 + 5 barcode symbology
 	/// </summary>
-	internal class EAN13_5 : BarcodeSpec
+	internal class EAN13_5 : EAN13
 	{
 		// constructor
 		public EAN13_5()
 		{
 			bdType			 = BarcodeType.EAN13_5;	// type of barcode
 			bdTypeName		 = "EAN-13 + 5";	// type name of barcode
-			bdStyle			 = 3902;		// style
-			bdLongBars		 = 7;		// long bars: start, stop and central characters
-			bdCharBitNum	 = 7;		// bit number of each char
-			bdCharNum		 = 10;		// number of charaters in the barcode character set
-			bdTextLen		 = 13;		// number of data characters pre-defined by Barcode Formula
-			
-			bdCentralCharInd = 7;		// index of central character
+			bdStyle			|= BCS_PATCHED;	// style: with an add-on
 
-			bdBarExtNum		 = 1;			// number of bar extension types 
-			bdBarExt		 = new byte[]{1, 0, 0, 0};// bar extension types
-			bdSpaceExtNum	 = 1;			// number of space extension types
-			bdSpaceExt		 = new byte[]{1, 0, 0, 0};// space extension types
-			bdInterCharExt	 = 0;			// initial overall extension of bars and spaces
-
-			bdLeftMargin	= 11;	// number of modules of the left margin
-			bdTopMargin		= 1;	// number of modules of the top margin
 			bdRightMargin	= 5;	// number of modules of the right margin
-			bdBottomMargin	= 1;	// number of modules of the bottom margin
-			
 			bdCentralMargin	= 9;	// number of modules of the gap between main segment and add-on segment
-
-			// character set definitions
-			bdCharset		= new CharDef[][]{EANUPC._chardef_eana,
-												EANUPC._chardef_eanb,
-												EANUPC._chardef_eanc};
-			bdCharsetSel	= EANUPC._ean_sel;
 
 			bdStyle2		= 206;		// Flags	
 			bdTextLen2		= 5;		// number of data characters in the second part pre-defined by Barcode Formula
@@ -399,19 +345,9 @@ namespace Calbevan.Barcodes
 			bdCharsetSel2	= EANUPC._add5_sel;
 		}
 
-		public override CharDef CalcCharDef(CharDef[][] aaABC, byte[] aCharsetSel, char[] text, int ind)
-		{
-			return EANUPC.s_CalcCharDef(aaABC, aCharsetSel, text, ind);
-		}
-
 		public override CharDef CalcCharDef2(CharDef[][] aaABC, byte[] aCharsetSel, char[] text, int ind)
 		{
 			return EANUPC.s_CalcAdd5CharDef(aaABC, aCharsetSel, text, ind);
-		}
-
-		public override char CalcCheckChar(char[] acText, int cc)
-		{	
-			return EANUPC.s_CalcCheckChar(acText, cc);
 		}
 	}
 
@@ -473,39 +409,17 @@ namespace Calbevan.Barcodes
 	/// <summary>
 	/// EAN-8 + 2 barcode symbology
 	/// </summary>
-	internal class EAN8_2 : BarcodeSpec
+	internal class EAN8_2 : EAN8
 	{
 		// constructor
 		public EAN8_2()
 		{
 			bdType			 = BarcodeType.EAN8_2;	// type of barcode
 			bdTypeName		 = "EAN-8 + 2";	// type name of barcode
-			bdStyle			 = 3902;		// style
-			bdLongBars		 = 7;		// long bars: start, stop and central characters
-			bdCharBitNum	 = 7;		// bit number of each char
-			bdCharNum		 = 10;		// number of charaters in the barcode character set
-			bdTextLen		 = 8;		// number of data characters pre-defined by Barcode Formula
-			
-			bdCentralCharInd = 4;		// index of central character
+			bdStyle			|= BCS_PATCHED;	// style: with an add-on
 
-			bdBarExtNum		 = 1;			// number of bar extension types 
-			bdBarExt		 = new byte[]{1, 0, 0, 0};// bar extension types
-			bdSpaceExtNum	 = 1;			// number of space extension types
-			bdSpaceExt		 = new byte[]{1, 0, 0, 0};// space extension types
-			bdInterCharExt	 = 0;			// initial overall extension of bars and spaces
-
-			bdLeftMargin	= 7;	// number of modules of the left margin
-			bdTopMargin		= 1;	// number of modules of the top margin
 			bdRightMargin	= 5;	// number of modules of the right margin
-			bdBottomMargin	= 1;	// number of modules of the bottom margin
-			
 			bdCentralMargin	= 9;	// number of modules of the gap between main segment and add-on segment
-
-			// character set definitions
-			bdCharset		= new CharDef[][]{EANUPC._chardef_eana,
-												EANUPC._chardef_eanb,
-												EANUPC._chardef_eanc};
-			bdCharsetSel	= null;
 
 			bdStyle2		= 206;		// Flags	
 			bdTextLen2		= 2;		// number of data characters in the second part pre-defined by Barcode Formula
@@ -515,58 +429,26 @@ namespace Calbevan.Barcodes
 			bdCharsetSel2	= EANUPC._add2_sel;
 		}
 
-		public override CharDef CalcCharDef(CharDef[][] aaABC, byte[] aCharsetSel, char[] text, int ind)
-		{
-			return EANUPC.s_CalcEan8CharDef(aaABC, aCharsetSel, text, ind);
-		}
-
 		public override CharDef CalcCharDef2(CharDef[][] aaABC, byte[] aCharsetSel, char[] text, int ind)
 		{
 			return EANUPC.s_CalcAdd2CharDef(aaABC, aCharsetSel, text, ind);
-		}
-
-		public override char CalcCheckChar(char[] acText, int cc)
-		{	
-			return EANUPC.s_CalcCheckChar(acText, cc);
 		}
 	}
 
 	/// <summary>
 	/// EAN-8 + 5 barcode symbology
 	/// </summary>
-	internal class EAN8_5 : BarcodeSpec
+	internal class EAN8_5 : EAN8
 	{
 		// constructor
 		public EAN8_5()
 		{
 			bdType			 = BarcodeType.EAN8_5;	// type of barcode
 			bdTypeName		 = "EAN-8 + 5";	// type name of barcode
-			bdStyle			 = 3902;		// style
-			bdLongBars		 = 7;		// long bars: start, stop and central characters
-			bdCharBitNum	 = 7;		// bit number of each char
-			bdCharNum		 = 10;		// number of charaters in the barcode character set
-			bdTextLen		 = 8;		// number of data characters pre-defined by Barcode Formula
-			
-			bdCentralCharInd = 4;		// index of central character
+			bdStyle			|= BCS_PATCHED;	// style: with an add-on
 
-			bdBarExtNum		 = 1;			// number of bar extension types 
-			bdBarExt		 = new byte[]{1, 0, 0, 0};// bar extension types
-			bdSpaceExtNum	 = 1;			// number of space extension types
-			bdSpaceExt		 = new byte[]{1, 0, 0, 0};// space extension types
-			bdInterCharExt	 = 0;			// initial overall extension of bars and spaces
-
-			bdLeftMargin	= 7;	// number of modules of the left margin
-			bdTopMargin		= 1;	// number of modules of the top margin
 			bdRightMargin	= 5;	// number of modules of the right margin
-			bdBottomMargin	= 1;	// number of modules of the bottom margin
-			
 			bdCentralMargin	= 9;	// number of modules of the gap between main segment and add-on segment
-
-			// character set definitions
-			bdCharset		= new CharDef[][]{EANUPC._chardef_eana,
-												EANUPC._chardef_eanb,
-												EANUPC._chardef_eanc};
-			bdCharsetSel	= null;
 
 			bdStyle2		= 206;		// Flags	
 			bdTextLen2		= 5;		// number of data characters in the second part pre-defined by Barcode Formula
@@ -576,19 +458,9 @@ namespace Calbevan.Barcodes
 			bdCharsetSel2	= EANUPC._add5_sel;
 		}
 
-		public override CharDef CalcCharDef(CharDef[][] aaABC, byte[] aCharsetSel, char[] text, int ind)
-		{
-			return EANUPC.s_CalcEan8CharDef(aaABC, aCharsetSel, text, ind);
-		}
-
 		public override CharDef CalcCharDef2(CharDef[][] aaABC, byte[] aCharsetSel, char[] text, int ind)
 		{
 			return EANUPC.s_CalcAdd5CharDef(aaABC, aCharsetSel, text, ind);
-		}
-
-		public override char CalcCheckChar(char[] acText, int cc)
-		{	
-			return EANUPC.s_CalcCheckChar(acText, cc);
 		}
 	}
 }
