@@ -288,6 +288,7 @@ namespace Calbevan.Barcodes
 			bdTypeName		 = "Code-128 C";	// type name of barcode
 			bdStyle			&= ~BCS_CASESENSITIVE;	// digits only
 			bdCharNum		 = 10;		// number of charaters in the barcode character set
+			bdTextLen		 = 7;		// default text: an even number of digits and the check character
 			bdCharset		= new CharDef[][]{_chardef_code128c, null, null};	// character set definitions
 		}
 

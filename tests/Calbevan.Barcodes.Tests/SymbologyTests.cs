@@ -84,6 +84,16 @@ namespace Calbevan.Barcodes.Tests
 		}
 
 		[Theory]
+		[InlineData(BarcodeType.CODE128C)]
+		[InlineData(BarcodeType.EAN128C)]
+		public void Code128C_default_data_is_an_even_number_of_digits(BarcodeType type)
+		{
+			Barcode b = new Barcode(type);
+			Assert.Equal("000000", b.Data);
+			Assert.Contains("[CDATA[000000]]", Decoder.Decode(b));
+		}
+
+		[Theory]
 		[InlineData(BarcodeType.CODE39, "AB@")]
 		[InlineData(BarcodeType.CODE93, "A#")]
 		[InlineData(BarcodeType.CODE128A, "abc")]
