@@ -678,8 +678,8 @@ namespace Calbevan.Barcodes
 		{
 			Image			i;
 
-			// Create bitmap
-			i = PrepareImage(barcodeWidth, barcodeHeight, isBarWidth, transparent, textOnly);
+			// Create bitmap; a transparent GIF comes out with black as its transparent colour, bars included, so GIF stays opaque
+			i = PrepareImage(barcodeWidth, barcodeHeight, isBarWidth, transparent && imageFormat != ImageFormat.Gif, textOnly);
 
 			// Save bitmap
 			if (os != null)
@@ -742,9 +742,7 @@ namespace Calbevan.Barcodes
 			}
 
 			// Create bitmap
-			b = new Bitmap(width: iw, height: ih, format: PixelFormat.Format24bppRgb);
-			if (transparent)
-				((Bitmap) b).MakeTransparent(_clrBack);
+			b = new Bitmap(width: iw, height: ih, format: transparent ? PixelFormat.Format32bppArgb : PixelFormat.Format24bppRgb);
 
 			// Create graphics device
 			g = Graphics.FromImage(b);
@@ -754,6 +752,9 @@ namespace Calbevan.Barcodes
 
 			// Draw barcode
 			Draw(g, rc, GraphicsUnit.World, 1, 0, textOnly);
+
+			if (transparent)
+				((Bitmap) b).MakeTransparent(_clrBack);
 
 			// Restore properties
 			PixelAligned = noPixAlign;

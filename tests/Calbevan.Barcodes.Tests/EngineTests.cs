@@ -125,5 +125,30 @@ namespace Calbevan.Barcodes.Tests
 			ImageFormat f = (ImageFormat)typeof(ImageFormat).GetProperty(format).GetValue(null);
 			Assert.Contains("[CDATA[IMAGE1]]", Decoder.Decode(b, f, extension));
 		}
+
+		[Fact]
+		public void SaveImage_transparent_clears_the_background_of_a_png_and_keeps_a_gif_opaque()
+		{
+			Barcode b = new Barcode(BarcodeType.CODE39);
+			b.Data = "T1";
+			string path = System.IO.Path.GetTempFileName();
+			b.SaveImage(ImageFormat.Png, 2, 50, true, true, null, path);
+			using (Bitmap png = new Bitmap(path))
+			using (Bitmap onWhite = new Bitmap(png.Width, png.Height))
+			{
+				Assert.Equal(0, png.GetPixel(0, 0).A);
+				using (Graphics g = Graphics.FromImage(onWhite))
+				{
+					g.Clear(Color.White);
+					g.DrawImageUnscaled(png, 0, 0);
+				}
+				onWhite.Save(path, ImageFormat.Png);
+			}
+			Assert.Contains("[CDATA[T1]]", Decoder.Zbar(path));
+
+			b.SaveImage(ImageFormat.Gif, 2, 50, true, true, null, path);
+			Assert.Contains("[CDATA[T1]]", Decoder.Zbar(path));
+			System.IO.File.Delete(path);
+		}
 	}
 }

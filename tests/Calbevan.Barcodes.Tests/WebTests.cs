@@ -80,9 +80,9 @@ namespace Calbevan.Barcodes.Tests
 					Assert.Equal("image/gif", type);
 					Assert.Contains("[CDATA[5901234123457]]", DecodeBytes(image, ".gif"));
 
-					image = Get(server + "/Barcode.aspx?type=CODE128B&data=Web%20Test&format=png&width=2&height=60", out type);
+					image = Get(server + "/Barcode.aspx?type=CODE128B&data=Web%3CTest&format=png&width=2&height=60", out type);
 					Assert.Equal("image/png", type);
-					Assert.Contains("[CDATA[Web Test]]", DecodeBytes(image, ".png"));
+					Assert.Contains("[CDATA[Web<Test]]", DecodeBytes(image, ".png"));
 
 					// Invalid data: the image InvalidDataAction asks for, the text "Invalid Data" by default, nothing for DisplayNone.
 					Assert.True(DarkPixels(Get(server + "/Barcode.aspx?type=EAN13&data=12AB&format=png", out type)) > 0);
