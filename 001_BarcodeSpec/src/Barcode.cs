@@ -558,7 +558,6 @@ namespace Calbevan.Barcodes
 					g.ResetTransform();
 					break;
 			}
-			BarcodePainter.CarryPageInWorldTransform(g);
 			angle = 0;
 			switch (orientation)
 			{

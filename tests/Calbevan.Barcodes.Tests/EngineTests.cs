@@ -150,5 +150,38 @@ namespace Calbevan.Barcodes.Tests
 			Assert.Contains("[CDATA[T1]]", Decoder.Zbar(path));
 			System.IO.File.Delete(path);
 		}
+
+		[Fact]
+		public void Draw_in_inches_decodes_and_sizes_the_caption_by_the_font()
+		{
+			Barcode b = new Barcode(BarcodeType.EAN13);
+			b.Data = "590123412345";
+			string path = System.IO.Path.GetTempFileName();
+			using (Bitmap bmp = new Bitmap(480, 200))
+			{
+				using (Graphics g = Graphics.FromImage(bmp))
+				{
+					g.Clear(Color.White);
+					b.Draw(g, new RectangleF(0.2f, 0.2f, 4f, 1.5f), GraphicsUnit.Inch, 1f, 0, null);
+					b.Draw(g, new RectangleF(0.2f, 0.2f, 4f, 1.5f), GraphicsUnit.Inch, 1f, 0, null);
+				}
+				Assert.True(b.ActualMainRectangle.Height > 1f && b.ActualMainRectangle.Height < 1.5f);
+
+				// The first digit, left of the bars: 9 pt is 12 pixels an em at 96 dpi, a digit about 9 of them high.
+				int top = bmp.Height, bottom = -1;
+				for (int x = 0; x < (int)(b.ActualMainRectangle.X * 96) - 2; x++)
+					for (int y = 0; y < bmp.Height; y++)
+						if (bmp.GetPixel(x, y).GetBrightness() < 0.5f)
+						{
+							top = System.Math.Min(top, y);
+							bottom = System.Math.Max(bottom, y);
+						}
+				Assert.InRange(bottom - top + 1, 7, 12);
+				Assert.InRange(bottom, 0.2f * 96 + 1.5f * 96 - 30, 0.2f * 96 + 1.5f * 96);
+				bmp.Save(path, ImageFormat.Png);
+			}
+			Assert.Contains("[CDATA[5901234123457]]", Decoder.Zbar(path));
+			System.IO.File.Delete(path);
+		}
 	}
 }

@@ -2,6 +2,7 @@ namespace Calbevan.Barcodes
 {
 	using System;
 	using System.Drawing;
+	using System.Drawing.Drawing2D;
 	using System.Text;
 
 	internal partial class BarcodePainter
@@ -55,6 +56,7 @@ namespace Calbevan.Barcodes
 		private float _nShortBarEnd2;
 		private float _nShortBarStart1;
 		private float _nShortBarStart2;
+		private float _pageFactor;
 		private Random _random;
 		private RectangleF _rectOrig;
 		private Font _UPCSmallFont;
@@ -73,6 +75,7 @@ namespace Calbevan.Barcodes
 		{
 			_barcode = barcode;
 			_g = g;
+			_pageFactor = CarryPageInWorldTransform(g);
 			_rectOrig = rectOrig;
 			_flags = flags;
 			_clrBack = backColor;
@@ -325,7 +328,7 @@ namespace Calbevan.Barcodes
 			DrawEnd();
 		}
 
-		private static void DrawAlignedChars(Graphics g, char[] text, int off, int len, float x, float y, Font font, FontMetric fm, Brush brush, uint align)
+		private void DrawAlignedChars(Graphics g, char[] text, int off, int len, float x, float y, Font font, FontMetric fm, Brush brush, uint align)
 		{
 			float yOffset;
 			if ((align & 8L) != 0L)
@@ -358,7 +361,28 @@ namespace Calbevan.Barcodes
 			{
 				format.Alignment = StringAlignment.Near;
 			}
-			g.DrawString(str, font, brush, x, y + yOffset, format);
+			if (_pageFactor == 1f)
+			{
+				g.DrawString(str, font, brush, x, y + yOffset, format);
+				return;
+			}
+
+			// The page unit rides in the world transform (Mono), where libgdiplus sizes text a second time, rounds its
+			// positions to whole units and, on a printer, places it in points: the text goes as a path, laid out in
+			// device pixels and brought to world units, which is filled as the bars are.
+			GraphicsPath path = new GraphicsPath();
+			path.AddString(str, font.FontFamily, (int) font.Style, EmPixels(font), new PointF(x * _pageFactor, (y + yOffset) * _pageFactor), format);
+			path.Transform(new Matrix(1f / _pageFactor, 0f, 0f, 1f / _pageFactor, 0f, 0f));
+			SmoothingMode smoothing = g.SmoothingMode;
+			g.SmoothingMode = SmoothingMode.AntiAlias;
+			g.FillPath(brush, path);
+			g.SmoothingMode = smoothing;
+		}
+
+		/// <summary>The font's em size in device pixels; world units are carried in the transform by the page factor.</summary>
+		private float EmPixels(Font font)
+		{
+			return (font.Unit == GraphicsUnit.World) ? (font.Size * _pageFactor) : ((font.SizeInPoints * _g.DpiY) / 72f);
 		}
 
 		private void DrawBars()
@@ -812,6 +836,10 @@ namespace Calbevan.Barcodes
 			FontFamily fontFamily = font.FontFamily;
 			FontStyle style = font.Style;
 			float scale = font.GetHeight(_g) / ((float) fontFamily.GetLineSpacing(style));
+			if (_pageFactor != 1f)
+			{
+				scale = EmPixels(font) / (fontFamily.GetEmHeight(style) * _pageFactor);
+			}
 			return new FontMetric(fontFamily.GetCellAscent(style), fontFamily.GetCellDescent(style), fontFamily.GetEmHeight(style), fontFamily.GetLineSpacing(style), scale);
 		}
 

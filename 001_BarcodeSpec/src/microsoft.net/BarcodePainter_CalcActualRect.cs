@@ -33,12 +33,13 @@ namespace Calbevan.Barcodes
 
 		/// <summary>Under Mono, whose libgdiplus leaves the page scale out of fills and the page unit out of text, carries
 		/// both in the world transform and draws in pixels.</summary>
-		internal static void CarryPageInWorldTransform(Graphics g)
+		/// <returns>The device pixels per page unit carried in the world transform; 1 when nothing was carried.</returns>
+		internal static float CarryPageInWorldTransform(Graphics g)
 		{
 			float factor = PixelsPerPageUnit(g);
 			if (Type.GetType("Mono.Runtime") == null || factor == 1f)
 			{
-				return;
+				return 1f;
 			}
 
 			Matrix m = g.Transform;
@@ -46,6 +47,7 @@ namespace Calbevan.Barcodes
 			g.PageUnit = GraphicsUnit.Pixel;
 			g.PageScale = 1f;
 			g.Transform = m;
+			return factor;
 		}
 
 		/// <summary>Calculates the module size and the rectangle the symbol occupies.</summary>
