@@ -63,5 +63,46 @@ namespace Calbevan.Barcodes.Tests
 				}
 			}
 		}
+
+		[Fact]
+		public void Sample2_draws_its_frame_and_the_ticked_highlight_around_the_symbol()
+		{
+			using (Form form = new Calbevan.Barcodes.Sample2.Form1())
+			{
+				((CheckBox)Field(form, "checkHiliteWhole")).Checked = true;
+				foreach (int rotation in new[] { 0, 1 })
+				{
+					((ComboBox)Field(form, "comboRotation")).SelectedIndex = rotation;
+					using (Bitmap bmp = new Bitmap(form.ClientSize.Width, form.ClientSize.Height))
+					{
+						using (Graphics g = Graphics.FromImage(bmp))
+						{
+							g.Clear(Color.White);
+							form.GetType().GetMethod("OnPaint", BindingFlags.NonPublic | BindingFlags.Instance)
+								.Invoke(form, new object[] { new PaintEventArgs(g, form.ClientRectangle) });
+						}
+						int red = 0, blue = 0;
+						for (int x = 0; x < bmp.Width; x++)
+							for (int y = 0; y < bmp.Height; y++)
+							{
+								Color c = bmp.GetPixel(x, y);
+								if (c.R > 200 && c.G < 80 && c.B < 80)
+									red++;
+								else if (c.B > 200 && c.R < 80 && c.G < 80)
+									blue++;
+							}
+						Assert.True(red > 100 && blue > 50, "rotation " + rotation + ": " + red + " red, " + blue + " blue");
+
+						// Unrotated, the red rectangle lies on ActualRectangle, in hundredths of an inch.
+						if (rotation == 0)
+						{
+							RectangleF r = ((BarcodeControl)Field(form, "barcodeControl1")).ActualRectangle;
+							Color left = bmp.GetPixel((int)System.Math.Round(r.X * 0.96f), (int)(r.Y * 0.96f + r.Height * 0.48f));
+							Assert.True(left.R > 200 && left.G < 80, left.ToString());
+						}
+					}
+				}
+			}
+		}
 	}
 }

@@ -403,7 +403,7 @@ namespace Calbevan.Barcodes.Sample2
 			if(onScreen)
 			{
 				g.PageUnit = GraphicsUnit.Inch; // Draw barcode using inches
-				g.PageScale = 0.01f; // 1 unit in the graphics coordinate system equals 1/100 inch
+				g.ScaleTransform(0.01f, 0.01f); // 1 unit in the graphics coordinate system equals 1/100 inch
 				g.DrawRectangle(Pens.Blue, drawingRect.X, drawingRect.Y, drawingRect.Width, drawingRect.Height);
 			}
 			barcodeControl1.Draw(g, drawingRect, GraphicsUnit.Inch, 0.01f, barcodeControl1.Orientation, barcodeControl1.Font, barcodeControl1.ForeColor, barcodeControl1.BackColor, _drawFlags | BarcodeDrawFlags.NoStretchText , null);
@@ -417,7 +417,7 @@ namespace Calbevan.Barcodes.Sample2
 		{
 			RectangleF drawingRect = GetDrawingArea();
 			g.PageUnit = GraphicsUnit.Inch; // Draw barcode using inches
-			g.PageScale = 0.01f; // 1 unit in the graphics coordinate system equals 1/100 inch
+			g.ScaleTransform(0.01f, 0.01f); // 1 unit in the graphics coordinate system equals 1/100 inch
 			float degrees = Single.Parse((string)comboRotation.SelectedItem);
 			PointF drawingCenter = new PointF(drawingRect.X + drawingRect.Width / 2f, drawingRect.Y + drawingRect.Height / 2f);
 			Matrix m = g.Transform;
@@ -429,7 +429,12 @@ namespace Calbevan.Barcodes.Sample2
 			{
 				g.DrawRectangle(Pens.Blue, drawingRect.X, drawingRect.Y, drawingRect.Width, drawingRect.Height);
 			}
+			// The barcode is drawn with the hundredths in the page scale, which keeps its caption at the font's size
+			g.ScaleTransform(100f, 100f, MatrixOrder.Append);
+			g.PageScale = 0.01f;
 			barcodeControl1.Draw(g, drawingRect, GraphicsUnit.World, 1f, barcodeControl1.Orientation, barcodeControl1.Font, barcodeControl1.ForeColor, barcodeControl1.BackColor, _drawFlags, null);
+			g.PageScale = 1f;
+			g.ScaleTransform(0.01f, 0.01f, MatrixOrder.Append);
 			if(onScreen)
 			{
 				HiliteRectangles(g);
