@@ -370,13 +370,15 @@ namespace Calbevan.Barcodes
 			// The page unit rides in the world transform (Mono), where libgdiplus sizes text a second time, rounds its
 			// positions to whole units and, on a printer, places it in points: the text goes as a path, laid out in
 			// device pixels and brought to world units, which is filled as the bars are.
-			GraphicsPath path = new GraphicsPath();
-			path.AddString(str, font.FontFamily, (int) font.Style, EmPixels(font), new PointF(x * _pageFactor, (y + yOffset) * _pageFactor), format);
-			path.Transform(new Matrix(1f / _pageFactor, 0f, 0f, 1f / _pageFactor, 0f, 0f));
-			SmoothingMode smoothing = g.SmoothingMode;
-			g.SmoothingMode = SmoothingMode.AntiAlias;
-			g.FillPath(brush, path);
-			g.SmoothingMode = smoothing;
+			using (GraphicsPath path = new GraphicsPath())
+			{
+				path.AddString(str, font.FontFamily, (int) font.Style, EmPixels(font), new PointF(x * _pageFactor, (y + yOffset) * _pageFactor), format);
+				path.Transform(new Matrix(1f / _pageFactor, 0f, 0f, 1f / _pageFactor, 0f, 0f));
+				SmoothingMode smoothing = g.SmoothingMode;
+				g.SmoothingMode = SmoothingMode.AntiAlias;
+				g.FillPath(brush, path);
+				g.SmoothingMode = smoothing;
+			}
 		}
 
 		/// <summary>The font's em size in device pixels; world units are carried in the transform by the page factor.</summary>
@@ -835,11 +837,7 @@ namespace Calbevan.Barcodes
 		{
 			FontFamily fontFamily = font.FontFamily;
 			FontStyle style = font.Style;
-			float scale = font.GetHeight(_g) / ((float) fontFamily.GetLineSpacing(style));
-			if (_pageFactor != 1f)
-			{
-				scale = EmPixels(font) / (fontFamily.GetEmHeight(style) * _pageFactor);
-			}
+			float scale = (_pageFactor == 1f) ? (font.GetHeight(_g) / ((float) fontFamily.GetLineSpacing(style))) : (EmPixels(font) / (fontFamily.GetEmHeight(style) * _pageFactor));
 			return new FontMetric(fontFamily.GetCellAscent(style), fontFamily.GetCellDescent(style), fontFamily.GetEmHeight(style), fontFamily.GetLineSpacing(style), scale);
 		}
 
