@@ -75,15 +75,18 @@ namespace Calbevan.Barcodes.Tests
 					((ComboBox)Field(form, "comboRotation")).SelectedIndex = rotation;
 					using (Bitmap bmp = new Bitmap(form.ClientSize.Width, form.ClientSize.Height))
 					{
+						// Repainted as after a dialog covered the lower part of the drawing area: the clip starts away from the window's corner.
+						Rectangle clip = new Rectangle(20, 100, bmp.Width - 20, bmp.Height - 100);
 						using (Graphics g = Graphics.FromImage(bmp))
 						{
 							g.Clear(Color.White);
+							g.SetClip(clip);
 							form.GetType().GetMethod("OnPaint", BindingFlags.NonPublic | BindingFlags.Instance)
-								.Invoke(form, new object[] { new PaintEventArgs(g, form.ClientRectangle) });
+								.Invoke(form, new object[] { new PaintEventArgs(g, clip) });
 						}
 						int red = 0, blue = 0;
-						for (int x = 0; x < bmp.Width; x++)
-							for (int y = 0; y < bmp.Height; y++)
+						for (int x = clip.Left; x < clip.Right; x++)
+							for (int y = clip.Top; y < clip.Bottom; y++)
 							{
 								Color c = bmp.GetPixel(x, y);
 								if (c.R > 200 && c.G < 80 && c.B < 80)

@@ -391,6 +391,7 @@ namespace Calbevan.Barcodes.Sample2
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
+			e.Graphics.ResetClip(); // libgdiplus does not carry the clip through the page unit; the window's update region still bounds the painting
 			if(comboRotation.SelectedIndex != 0)
 				CustomPaint(e.Graphics, true);
 			else
