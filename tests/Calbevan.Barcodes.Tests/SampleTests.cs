@@ -13,17 +13,25 @@ namespace Calbevan.Barcodes.Tests
 			return form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
 		}
 
-		// Paints the form as Windows Forms would, and counts the dark pixels of its drawing area (40, 80, 180, 60 hundredths of an inch).
+		// Paints the form on white as Windows Forms would, with the update region as the Graphics' clip.
+		private static Bitmap Paint(Form form, Rectangle clip)
+		{
+			Bitmap bmp = new Bitmap(form.ClientSize.Width, form.ClientSize.Height);
+			using (Graphics g = Graphics.FromImage(bmp))
+			{
+				g.Clear(Color.White);
+				g.SetClip(clip);
+				form.GetType().GetMethod("OnPaint", BindingFlags.NonPublic | BindingFlags.Instance)
+					.Invoke(form, new object[] { new PaintEventArgs(g, clip) });
+			}
+			return bmp;
+		}
+
+		// Paints the whole form, and counts the dark pixels of its drawing area (40, 80, 180, 60 hundredths of an inch).
 		private static int PaintDarkPixels(Form form)
 		{
-			using (Bitmap bmp = new Bitmap(form.ClientSize.Width, form.ClientSize.Height))
+			using (Bitmap bmp = Paint(form, form.ClientRectangle))
 			{
-				using (Graphics g = Graphics.FromImage(bmp))
-				{
-					g.Clear(Color.White);
-					form.GetType().GetMethod("OnPaint", BindingFlags.NonPublic | BindingFlags.Instance)
-						.Invoke(form, new object[] { new PaintEventArgs(g, form.ClientRectangle) });
-				}
 				int dark = 0;
 				for (int x = 38; x < 211; x++)
 					for (int y = 77; y < 134; y++)
@@ -73,17 +81,10 @@ namespace Calbevan.Barcodes.Tests
 				foreach (int rotation in new[] { 0, 1 })
 				{
 					((ComboBox)Field(form, "comboRotation")).SelectedIndex = rotation;
-					using (Bitmap bmp = new Bitmap(form.ClientSize.Width, form.ClientSize.Height))
+					// Repainted as after a dialog covered the lower part of the drawing area: the clip starts away from the window's corner.
+					Rectangle clip = new Rectangle(20, 100, form.ClientSize.Width - 20, form.ClientSize.Height - 100);
+					using (Bitmap bmp = Paint(form, clip))
 					{
-						// Repainted as after a dialog covered the lower part of the drawing area: the clip starts away from the window's corner.
-						Rectangle clip = new Rectangle(20, 100, bmp.Width - 20, bmp.Height - 100);
-						using (Graphics g = Graphics.FromImage(bmp))
-						{
-							g.Clear(Color.White);
-							g.SetClip(clip);
-							form.GetType().GetMethod("OnPaint", BindingFlags.NonPublic | BindingFlags.Instance)
-								.Invoke(form, new object[] { new PaintEventArgs(g, clip) });
-						}
 						int red = 0, blue = 0;
 						for (int x = clip.Left; x < clip.Right; x++)
 							for (int y = clip.Top; y < clip.Bottom; y++)
