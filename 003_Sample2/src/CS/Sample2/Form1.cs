@@ -426,6 +426,7 @@ namespace Calbevan.Barcodes.Sample2
 				m = new Matrix();
 			m.RotateAt(degrees, drawingCenter);
 			g.Transform = m;
+			m.Dispose();
 			if(onScreen)
 			{
 				g.DrawRectangle(Pens.Blue, drawingRect.X, drawingRect.Y, drawingRect.Width, drawingRect.Height);
