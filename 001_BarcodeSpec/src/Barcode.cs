@@ -531,7 +531,7 @@ namespace Calbevan.Barcodes
 				}
 
 			// Calculate final width and height
-			if (_orientation == BarcodeOrientation.BottomFacing || _orientation == BarcodeOrientation.TopFacing)
+			if (orientation == BarcodeOrientation.BottomFacing || orientation == BarcodeOrientation.TopFacing)
 			{
 				xs = width;
 				ys = height;
@@ -581,6 +581,7 @@ namespace Calbevan.Barcodes
 					x = new Matrix();
 				x.RotateAt(angle, c);
 				g.Transform = x;
+				x.Dispose();
 
 				pts = new PointF[]{
 					new PointF(rect.X, rect.Y),
@@ -592,6 +593,7 @@ namespace Calbevan.Barcodes
 				m = new Matrix();
 				m.RotateAt(angle, c);
 				m.TransformPoints(pts);
+				m.Dispose();
 
 				for (i = 0; i < 4; i++)
 					for (j = i + 1; j < 4; j++)
@@ -652,7 +654,7 @@ namespace Calbevan.Barcodes
 		// This must be called for proper cleanup
 		~Barcode()
 		{
-			Dispose();
+			Dispose(false);
 		}
 
 		[DescriptionAttribute("Converts an image format to a MIME type.")]
@@ -665,7 +667,7 @@ namespace Calbevan.Barcodes
 			if (format == System.Drawing.Imaging.ImageFormat.Jpeg)
 				return "image/jpeg";
 			if (format == System.Drawing.Imaging.ImageFormat.Tiff)
-				return "image/tif";
+				return "image/tiff";
 			if (format == System.Drawing.Imaging.ImageFormat.Bmp)
 				return "image/bmp";
 			return null;
@@ -681,12 +683,18 @@ namespace Calbevan.Barcodes
 			i = PrepareImage(barcodeWidth, barcodeHeight, isBarWidth, transparent && imageFormat != ImageFormat.Gif, textOnly);
 
 			// Save bitmap
-			if (os != null)
+			try
 			{
-				if (imageFormat == ImageFormat.Jpeg)
-					i.Save(os, imageFormat);
-				else
-					i.Save(os, imageFormat);
+				if (os != null)
+				{
+					if (imageFormat == ImageFormat.Jpeg)
+						i.Save(os, imageFormat);
+					else
+						i.Save(os, imageFormat);
+				}
+			}
+			finally
+			{
 				i.Dispose();
 			}
 		}
@@ -835,11 +843,15 @@ namespace Calbevan.Barcodes
 			// Open output file
 			fs = File.Create(pathFile);
 
-			// Make image
-			MakeImage(imageType, barcodeWidth, barcodeHeight, isBarWidth, transparent, textOnly, fs);
-
-			// Flush and close output file
-			fs.Close();
+			// Make image, then flush and close output file
+			try
+			{
+				MakeImage(imageType, barcodeWidth, barcodeHeight, isBarWidth, transparent, textOnly, fs);
+			}
+			finally
+			{
+				fs.Close();
+			}
 		}
 
 		[DescriptionAttribute("Sets the add-on barcode caption")]

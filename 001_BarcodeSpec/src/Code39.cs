@@ -123,7 +123,7 @@ namespace Calbevan.Barcodes
 			if (0 != (c & 0x80))
 				return c & 0x7F;
 
-			c = char.ToUpper(c);
+			c = char.ToUpperInvariant(c);
 			for (int i=0; i<charNum; i++)
 				if (aChardef[i+5]._BCGETCHARCODE() == c)
 					return i;

@@ -128,6 +128,8 @@ namespace Calbevan.Barcodes
 				c = text[7];
 
 			byte charsetSel = aCharsetSel[c-'0'];
+			if (text[0] == '1')	// number system 1 takes the inverted parity pattern
+				charsetSel ^= 63;
 
 			int charsetNum;	// char number of to be used(type A or type B)
 

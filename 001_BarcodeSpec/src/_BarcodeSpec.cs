@@ -85,7 +85,7 @@ namespace Calbevan.Barcodes
 		public const byte BCLB_STOPCHAR		= 2;	// Flag for bdLabels that centers this character on the stop char of a barcode.
 
 		public const uint BCS_1WIDTH2HEIGHTS = 0x00010000;	// If can only be drawn in a Width : Height ratio of 1:2.
-		public const uint BCS_1WIDTHxHEIGHTS = 0x00010000;	// If can be any ratio.
+		public const uint BCS_1WIDTHxHEIGHTS = 0x00040000;	// If can be any ratio.
 		public const uint BCS_2BARHEIGHTS	= 0x00000800; 	// If there are 2 heights of bars.
 		public const uint BCS_2CHARSETS		= 0x00000080;	// If has two character sets, one with bars on top and one with bars on the bottom
 		public const uint BCS_2CHECKCHARS	= 0x00004000;	// If has a second check character.
@@ -291,7 +291,7 @@ namespace Calbevan.Barcodes
 						// For all characters in data, make sure they exist in charset[0][...ASCII....].
 						for (i = 0; i < this.bdCharNum; i++)
 						{
-							if (char.ToUpper(data[k]) != char.ToUpper(this.bdCharset[0][i + 5]._BCGETCHARCODE()))
+							if (char.ToUpperInvariant(data[k]) != char.ToUpperInvariant(this.bdCharset[0][i + 5]._BCGETCHARCODE()))
 							{
 								continue;
 							}
@@ -325,9 +325,9 @@ namespace Calbevan.Barcodes
 						}
 					}
 				}
-				else if((data[k] & ~0x80) >= this.bdCharNum)
+				else
 				{
-					// SEGREGATED or CHINESE character, and stanard data verification is the order of the day...
+					// A character with bit 0x80 set is in no set: stored values come only from the check character calculations...
 					return null;
 				}
 			}

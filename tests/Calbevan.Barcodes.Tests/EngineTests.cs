@@ -14,6 +14,12 @@ namespace Calbevan.Barcodes.Tests
 			b.Data = "0123456";
 			Assert.Contains("type='UPC-E'", Decoder.Decode(b));
 			Assert.Contains("[CDATA[01234565]]", Decoder.Decode(b));
+
+			// Number system 1 inverts the parity pattern of the check digit 4, EOEEOO, to OEOOEE (zbarimg reads number system 0 only):
+			// guard 101, 6 odd 0101111, 5 even 0111001, 4 odd 0100011, 3 odd 0111101, 2 even 0011011, 1 even 0110011, guard 010101
+			b.Data = "1654321";
+			Assert.Equal("16543214", b.FullData);
+			Assert.Equal("9:1 11:1 13:1 15:1 16:1 17:1 18:1 20:1 21:1 22:1 25:1 27:1 31:1 32:1 34:1 35:1 36:1 37:1 39:1 42:1 43:1 45:1 46:1 48:1 49:1 52:1 53:1 55:1 57:1 59:1", BarList.Of(b));
 		}
 
 		[Fact]
@@ -110,6 +116,27 @@ namespace Calbevan.Barcodes.Tests
 				b.Orientation = o;
 				Assert.Contains("[CDATA[TURN]]", Decoder.Decode(b));
 			}
+
+			// An orientation passed to Draw, other than the property's, turns the symbol inside the same rectangle.
+			Barcode facing = new Barcode(BarcodeType.CODE39);
+			facing.Data = "TURN";
+			RectangleF rect = new RectangleF(20, 20, 120, 440);
+			string path = System.IO.Path.GetTempFileName();
+			using (Bitmap bmp = new Bitmap(500, 500))
+			{
+				using (Graphics g = Graphics.FromImage(bmp))
+				{
+					g.Clear(Color.White);
+					facing.Draw(g, rect, GraphicsUnit.Pixel, 1f, BarcodeOrientation.RightFacing, facing.Font, Color.Black, Color.White, facing.DrawFlagsFromProperties, null);
+				}
+				for (int x = 0; x < bmp.Width; x++)
+					for (int y = 0; y < bmp.Height; y++)
+						if (bmp.GetPixel(x, y).GetBrightness() < 0.5f)
+							Assert.True(rect.Contains(x, y), "dark pixel outside the rectangle at " + x + "," + y);
+				bmp.Save(path, ImageFormat.Png);
+			}
+			Assert.Contains("[CDATA[TURN]]", Decoder.Zbar(path));
+			System.IO.File.Delete(path);
 		}
 
 		[Theory]

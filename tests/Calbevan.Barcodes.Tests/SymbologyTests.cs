@@ -104,6 +104,8 @@ namespace Calbevan.Barcodes.Tests
 		[InlineData(BarcodeType.C2OF5, "12A")]
 		[InlineData(BarcodeType.MSIPLESSEY, "12A")]
 		[InlineData(BarcodeType.POSTNET, "1234X")]
+		[InlineData(BarcodeType.CODE39, "A\u00A0B")]		// a no-break space is no stored value
+		[InlineData(BarcodeType.CODE128B, "M\u00C4RZ")]
 		public void Data_outside_the_set_is_invalid(BarcodeType type, string data)
 		{
 			Assert.True(Make(type, data).DataInvalid);
@@ -142,6 +144,18 @@ namespace Calbevan.Barcodes.Tests
 			Assert.Equal("6", b.DefaultCaption);
 			// The check value 10 is drawn as its 4 bits 1010: wide, narrow, wide, narrow bars.
 			Assert.EndsWith("27:2 30:1 33:2 36:1 39:1 42:1", BarList.Of(b));
+		}
+
+		[Fact]
+		public void Inter_character_space_widens_a_discrete_symbol_and_leaves_a_continuous_one()
+		{
+			Barcode code39 = Make(BarcodeType.CODE39, "AB"), code128 = Make(BarcodeType.CODE128B, "Hello");
+			string code39Bars = BarList.Of(code39), code128Bars = BarList.Of(code128);
+			code39.InterCharSpace = 3;
+			code128.InterCharSpace = 3;
+			Assert.NotEqual(code39Bars, BarList.Of(code39));
+			Assert.Equal(code128Bars, BarList.Of(code128));
+			Assert.Contains("[CDATA[Hello]]", Decoder.Decode(code128));
 		}
 
 		[Fact]

@@ -326,6 +326,17 @@ namespace Calbevan.Barcodes
 				_g.Clip = region;
 			}
 			DrawEnd();
+
+			// Release the fonts made for this drawing
+			if (_UPCSmallFont != _fontNormal)
+				_UPCSmallFont.Dispose();
+			if (_fontCopyright != _fontNormal)
+			{
+				_fontCopyright.Dispose();
+				_fontCopyright.FontFamily.Dispose();
+			}
+			if (_fontNormal != _fontOld)
+				_fontNormal.Dispose();
 		}
 
 		private void DrawAlignedChars(Graphics g, char[] text, int off, int len, float x, float y, Font font, FontMetric fm, Brush brush, uint align)
@@ -364,6 +375,7 @@ namespace Calbevan.Barcodes
 			if (_pageFactor == 1f)
 			{
 				g.DrawString(str, font, brush, x, y + yOffset, format);
+				format.Dispose();
 				return;
 			}
 
@@ -373,12 +385,14 @@ namespace Calbevan.Barcodes
 			using (GraphicsPath path = new GraphicsPath())
 			{
 				path.AddString(str, font.FontFamily, (int) font.Style, EmPixels(font), new PointF(x * _pageFactor, (y + yOffset) * _pageFactor), format);
-				path.Transform(new Matrix(1f / _pageFactor, 0f, 0f, 1f / _pageFactor, 0f, 0f));
+				using (Matrix toWorld = new Matrix(1f / _pageFactor, 0f, 0f, 1f / _pageFactor, 0f, 0f))
+					path.Transform(toWorld);
 				SmoothingMode smoothing = g.SmoothingMode;
 				g.SmoothingMode = SmoothingMode.AntiAlias;
 				g.FillPath(brush, path);
 				g.SmoothingMode = smoothing;
 			}
+			format.Dispose();
 		}
 
 		/// <summary>The font's em size in device pixels; world units are carried in the transform by the page factor.</summary>
@@ -549,7 +563,7 @@ namespace Calbevan.Barcodes
 				prevStyle = style;
 				prevX = x;
 				prevWidth = width;
-				if ((((_flags & BarcodeDrawFlags.CalculateSizeOnly) == (BarcodeDrawFlags) 0L) && ((_flags & BarcodeDrawFlags.DrawTextOnly) == (BarcodeDrawFlags) 0L)) && (((_flags & BarcodeDrawFlags.DrawBackgroundOnly) == (BarcodeDrawFlags) 0L) && ((topGap + bottomGap) < _vrcActualRect2.Width)))
+				if ((((_flags & BarcodeDrawFlags.CalculateSizeOnly) == (BarcodeDrawFlags) 0L) && ((_flags & BarcodeDrawFlags.DrawTextOnly) == (BarcodeDrawFlags) 0L)) && (((_flags & BarcodeDrawFlags.DrawBackgroundOnly) == (BarcodeDrawFlags) 0L) && ((topGap + bottomGap) < _vrcActualRect2.Height)))
 				{
 					_g.FillRectangle(_brushText, rectf);
 				}
@@ -581,7 +595,7 @@ namespace Calbevan.Barcodes
 		private void DrawInit()
 		{
 			_iCopyrightTextGap = 0f;
-			_bCopyrightTextAbove = (_random == null) || ((_random.Next(1)%2) == 0);
+			_bCopyrightTextAbove = (_random == null) || ((_random.Next(2)%2) == 0);
 			_fontCopyright = null;
 			_fontOld = null;
 			_UPCSmallFont = null;

@@ -43,10 +43,12 @@ namespace Calbevan.Barcodes
 			}
 
 			Matrix m = g.Transform;
-			m.Multiply(new Matrix(factor, 0f, 0f, factor, 0f, 0f), MatrixOrder.Append);
+			using (Matrix pageScale = new Matrix(factor, 0f, 0f, factor, 0f, 0f))
+				m.Multiply(pageScale, MatrixOrder.Append);
 			g.PageUnit = GraphicsUnit.Pixel;
 			g.PageScale = 1f;
 			g.Transform = m;
+			m.Dispose();
 			return factor;
 		}
 
@@ -56,7 +58,9 @@ namespace Calbevan.Barcodes
 			int moduleNum = Math.Max(1, _iModuleNum);
 
 			// Device pixels per Graphics unit along x: the world transform, then the page unit and scale.
-			float[] m = _g.Transform.Elements;
+			Matrix transform = _g.Transform;
+			float[] m = transform.Elements;
+			transform.Dispose();
 			float pixelsPerUnit = (float)Math.Sqrt(m[0] * m[0] + m[1] * m[1]) * PixelsPerPageUnit(_g);
 
 			// Width of the symbol spread over the rectangle.

@@ -46,7 +46,7 @@ namespace Calbevan.Barcodes
 
 			uint style;
 			if(!_bInAddOn && (_spec.bdStyle & BarcodeSpec.BCSETMULTIW) == 0
-				|| (_spec.bdStyle2 & BarcodeSpec.BCSETMULTIW) == 0)
+				|| _bInAddOn && (_spec.bdStyle2 & BarcodeSpec.BCSETMULTIW) == 0)
 			{
 				if(_cPrevChars > 0 || _bPrevSpecialChar)
 				{
@@ -244,13 +244,19 @@ namespace Calbevan.Barcodes
 								CharDef recCharDef3;
 								if(_bInAddOn)
 								{
-									recCharDef2 = _spec.CalcCharDef2(_spec.bdCharset, _spec.bdCharsetSel2, _acText2, _cPrevChars);
-									recCharDef3 = _spec.CalcCharDef2(_spec.bdCharset, _spec.bdCharsetSel2, _acText2, _cPrevChars + 1);
+									recCharDef2 = _spec.CalcCharDef2(_spec.bdCharset2, _spec.bdCharsetSel2, _acText2, _cPrevChars);
+									recCharDef3 = _spec.CalcCharDef2(_spec.bdCharset2, _spec.bdCharsetSel2, _acText2, _cPrevChars + 1);
 								}
 								else
 								{
 									recCharDef2 = _spec.CalcCharDef(_spec.bdCharset, _spec.bdCharsetSel, _acText, _cPrevChars);
 									recCharDef3 = _spec.CalcCharDef(_spec.bdCharset, _spec.bdCharsetSel, _acText, _cPrevChars + 1);
+								}
+								if(recCharDef2 == null || recCharDef3 == null)
+								{
+											// can't recognize the char, or it has no partner...
+									_cPrevChars++;
+									return NextBars(bars, charDefBuffer);
 								}
 								charDef.SetCharCode(recCharDef2.GetCharCode());
 								charDef._BCSETNUMSTRIPE(_spec.bdCharBitNum << 1);
