@@ -22,6 +22,21 @@ namespace Calbevan.Barcodes.Tests
 			}
 		}
 
+		/// <summary>Saves a drawn image and reads it back with zbarimg.</summary>
+		public static string Decode(System.Drawing.Bitmap image)
+		{
+			string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".png");
+			image.Save(path, ImageFormat.Png);
+			try
+			{
+				return Zbar(path);
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		}
+
 		/// <summary>The symbols zbarimg found, each as "TYPE:data".</summary>
 		public static string Symbols(Barcode barcode)
 		{

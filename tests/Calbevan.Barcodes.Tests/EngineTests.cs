@@ -121,7 +121,6 @@ namespace Calbevan.Barcodes.Tests
 			Barcode facing = new Barcode(BarcodeType.CODE39);
 			facing.Data = "TURN";
 			RectangleF rect = new RectangleF(20, 20, 120, 440);
-			string path = System.IO.Path.GetTempFileName();
 			using (Bitmap bmp = new Bitmap(500, 500))
 			{
 				using (Graphics g = Graphics.FromImage(bmp))
@@ -133,10 +132,8 @@ namespace Calbevan.Barcodes.Tests
 					for (int y = 0; y < bmp.Height; y++)
 						if (bmp.GetPixel(x, y).GetBrightness() < 0.5f)
 							Assert.True(rect.Contains(x, y), "dark pixel outside the rectangle at " + x + "," + y);
-				bmp.Save(path, ImageFormat.Png);
+				Assert.Contains("[CDATA[TURN]]", Decoder.Decode(bmp));
 			}
-			Assert.Contains("[CDATA[TURN]]", Decoder.Zbar(path));
-			System.IO.File.Delete(path);
 		}
 
 		[Theory]
@@ -183,7 +180,6 @@ namespace Calbevan.Barcodes.Tests
 		{
 			Barcode b = new Barcode(BarcodeType.EAN13);
 			b.Data = "590123412345";
-			string path = System.IO.Path.GetTempFileName();
 			using (Bitmap bmp = new Bitmap(480, 200))
 			{
 				using (Graphics g = Graphics.FromImage(bmp))
@@ -205,10 +201,8 @@ namespace Calbevan.Barcodes.Tests
 						}
 				Assert.InRange(bottom - top + 1, 7, 12);
 				Assert.InRange(bottom, 0.2f * 96 + 1.5f * 96 - 30, 0.2f * 96 + 1.5f * 96);
-				bmp.Save(path, ImageFormat.Png);
+				Assert.Contains("[CDATA[5901234123457]]", Decoder.Decode(bmp));
 			}
-			Assert.Contains("[CDATA[5901234123457]]", Decoder.Zbar(path));
-			System.IO.File.Delete(path);
 		}
 	}
 }
