@@ -10,23 +10,20 @@ namespace Calbevan.Barcodes.Tests
 	{
 		public static string Decode(Barcode barcode, ImageFormat format = null, string extension = ".png")
 		{
-			string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + extension);
-			barcode.SaveImage(format ?? ImageFormat.Png, 2, 80, true, false, null, path);
-			try
-			{
-				return Zbar(path);
-			}
-			finally
-			{
-				File.Delete(path);
-			}
+			return DecodeSaved(path => barcode.SaveImage(format ?? ImageFormat.Png, 2, 80, true, false, null, path), extension);
 		}
 
 		/// <summary>Saves a drawn image and reads it back with zbarimg.</summary>
 		public static string Decode(System.Drawing.Bitmap image)
 		{
-			string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".png");
-			image.Save(path, ImageFormat.Png);
+			return DecodeSaved(path => image.Save(path, ImageFormat.Png), ".png");
+		}
+
+		/// <summary>Has save write a temporary file with the extension, reads it with zbarimg and deletes it.</summary>
+		public static string DecodeSaved(System.Action<string> save, string extension)
+		{
+			string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + extension);
+			save(path);
 			try
 			{
 				return Zbar(path);

@@ -40,16 +40,7 @@ namespace Calbevan.Barcodes.Tests
 
 		private static string DecodeBytes(byte[] image, string extension)
 		{
-			string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + extension);
-			File.WriteAllBytes(path, image);
-			try
-			{
-				return Decoder.Zbar(path);
-			}
-			finally
-			{
-				File.Delete(path);
-			}
+			return Decoder.DecodeSaved(path => File.WriteAllBytes(path, image), extension);
 		}
 
 		[Fact]
