@@ -50,7 +50,7 @@ namespace Calbevan.Barcodes.Tests
 			string site = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 			Directory.CreateDirectory(Path.Combine(site, "bin"));
 			foreach (string file in new[] { "web.config", "Default.aspx" })
-				File.Copy(Repo("001_BarcodeSpec/web/" + file), Path.Combine(site, file));
+				File.Copy(Repo("Calbevan.Barcodes/web/" + file), Path.Combine(site, file));
 			File.Copy(typeof(Barcode).Assembly.Location, Path.Combine(site, "bin/Calbevan.Barcodes.dll"));
 			using (Process mcs = Run("mcs", "-r:System.Web -out:" + Path.Combine(site, "bin/Xsp4Host.exe") + " " + Repo("stubs/xsp4/Xsp4Host.cs")))
 				mcs.WaitForExit();
