@@ -4,9 +4,12 @@ namespace Calbevan.Barcodes
 	/// character at a time, inserting the special characters the symbology needs.
 	internal class BarCharEnumerator
 	{
-		private const uint StyleStartChar = 8;
+		// Indices passed to CalcCharDef / CalcCharDef2 for the special characters.
 		private const int StartCharIndex = -1;
-		private const int LongBarCentral = 4;
+		private const int CentralCharIndex = -2;
+		private const int StopCharIndex = -3;
+		private const int SeparatorCharIndex = -4;
+		private const int SecondStartCharIndex = -5;
 
 		private char[]	 _acText;
 		private char[]	 _acText2;
@@ -36,7 +39,7 @@ namespace Calbevan.Barcodes
 			{
 				return false;
 			}
-			if((_spec.bdStyle & BarcodeSpec.BCSETADDON) != 0)
+			if((_spec.bdStyle & BarcodeSpec.BCS_PATCHED) != 0)
 			{
 				if(_acText2 == null || _acText2.Length == 0)
 				{
@@ -45,8 +48,8 @@ namespace Calbevan.Barcodes
 			}
 
 			uint style;
-			if(!_bInAddOn && (_spec.bdStyle & BarcodeSpec.BCSETMULTIW) == 0
-				|| _bInAddOn && (_spec.bdStyle2 & BarcodeSpec.BCSETMULTIW) == 0)
+			if(!_bInAddOn && (_spec.bdStyle & BarcodeSpec.BCS_CONTINUOUS) == 0
+				|| _bInAddOn && (_spec.bdStyle2 & BarcodeSpec.BCS_CONTINUOUS) == 0)
 			{
 				if(_cPrevChars > 0 || _bPrevSpecialChar)
 				{
@@ -57,7 +60,7 @@ namespace Calbevan.Barcodes
 
 			if(!_bInAddOn)
 			{
-				style = Bars.BMSETSTYLE0;
+				style = Bars.BMSETMAIN;
 				// normal mode
 				if(_cPrevChars == 0 && !_bPrevSpecialChar)
 				{
@@ -67,7 +70,7 @@ namespace Calbevan.Barcodes
 			}
 			else
 			{
-				style = Bars.BMSETSTYLE1;
+				style = Bars.BMSETADDON;
 				// add-on mode
 				if(_cPrevChars == 0 && !_bPrevSpecialChar)
 				{
@@ -81,16 +84,16 @@ namespace Calbevan.Barcodes
 			if(_cPrevChars == 0)
 			{
 				// start char...
-				if((!_bInAddOn && (_spec.bdStyle & BarcodeSpec.BCSETCONTROL) != 0)
-					|| (_bInAddOn && (_spec.bdStyle2 & BarcodeSpec.BCSETCONTROL) != 0))
+				if((!_bInAddOn && (_spec.bdStyle & BarcodeSpec.BCS_2STARTCHARS) != 0)
+					|| (_bInAddOn && (_spec.bdStyle2 & BarcodeSpec.BCS_2STARTCHARS) != 0))
 				{
 					// must add second start char...
 					if(_bPrevSpecialChar && !_bPrev2ndStartChar)
 					{
 						if(!_bInAddOn)
 						{
-							charDef = _spec.CalcCharDef(_spec.bdCharset, _spec.bdCharsetSel, _acText, BarcodeSpec.BCSETEC11);
-							if((_spec.bdStyle & BarcodeSpec.BCSETUPCELONG) != 0 && (_spec.bdLongBars & BarcodeSpec.BCLONGBARLEFT) != 0)
+							charDef = _spec.CalcCharDef(_spec.bdCharset, _spec.bdCharsetSel, _acText, SecondStartCharIndex);
+							if((_spec.bdStyle & BarcodeSpec.BCS_2BARHEIGHTS) != 0 && (_spec.bdLongBars & BarcodeSpec.BCLB_STARTCHAR) != 0)
 							{
 										// Draw bars long.
 								style |= Bars.BMSETLONGBAR;
@@ -98,28 +101,28 @@ namespace Calbevan.Barcodes
 						}
 						else
 						{
-							charDef = _spec.CalcCharDef2(_spec.bdCharset2, _spec.bdCharsetSel2, _acText2, BarcodeSpec.BCSETEC11);
+							charDef = _spec.CalcCharDef2(_spec.bdCharset2, _spec.bdCharsetSel2, _acText2, SecondStartCharIndex);
 						}
 						_bPrevSpecialChar = true;
 						_bPrev2ndStartChar = true;
-						goto STEP1;
+						goto MeasureChar;
 					}
 				}
 			}
 			// general char...
-			if(_cPrevChars != 0 || ((_bInAddOn || (_spec.bdStyle & StyleStartChar) == 0) && (!_bInAddOn || (_spec.bdStyle2 & StyleStartChar) == 0)) || _bPrevSpecialChar)
+			if(_cPrevChars != 0 || ((_bInAddOn || (_spec.bdStyle & BarcodeSpec.BCS_STARTCHAR) == 0) && (!_bInAddOn || (_spec.bdStyle2 & BarcodeSpec.BCS_STARTCHAR) == 0)) || _bPrevSpecialChar)
 			{
-				if((!_bInAddOn && (_spec.bdStyle & BarcodeSpec.BCSETCENTRAL) != 0 && _cPrevChars == _spec.bdCentralCharInd) && !_bPrevSpecialChar)
+				if((!_bInAddOn && (_spec.bdStyle & BarcodeSpec.BCS_CENTRALCHAR) != 0 && _cPrevChars == _spec.bdCentralCharInd) && !_bPrevSpecialChar)
 				{
 					// must add central char...
 					if(_bInAddOn)
 					{
-						charDef = _spec.CalcCharDef2(_spec.bdCharset2, _spec.bdCharsetSel2, _acText2, BarcodeSpec.BCSETEC3);
+						charDef = _spec.CalcCharDef2(_spec.bdCharset2, _spec.bdCharsetSel2, _acText2, CentralCharIndex);
 					}
 					else
 					{
-						charDef = _spec.CalcCharDef(_spec.bdCharset, _spec.bdCharsetSel, _acText, BarcodeSpec.BCSETEC3);
-						if((_spec.bdStyle & BarcodeSpec.BCSETUPCELONG) != 0 && (_spec.bdLongBars & LongBarCentral) != 0)
+						charDef = _spec.CalcCharDef(_spec.bdCharset, _spec.bdCharsetSel, _acText, CentralCharIndex);
+						if((_spec.bdStyle & BarcodeSpec.BCS_2BARHEIGHTS) != 0 && (_spec.bdLongBars & BarcodeSpec.BCLB_CENTRALCHAR) != 0)
 						{
 									// Draw bars long.
 							style |= Bars.BMSETLONGBAR;
@@ -129,17 +132,17 @@ namespace Calbevan.Barcodes
 				}
 				else
 				{
-					if(((!_bInAddOn && (_spec.bdStyle & BarcodeSpec.BCSETCHECKL) != 0) && _cPrevChars == _acText.Length) && !_bPrevSpecialChar || ((_bInAddOn && (_spec.bdStyle2 & BarcodeSpec.BCSETCHECKL) != 0) && _cPrevChars == _acText2.Length) && !_bPrevSpecialChar)
+					if(((!_bInAddOn && (_spec.bdStyle & BarcodeSpec.BCS_STOPCHAR) != 0) && _cPrevChars == _acText.Length) && !_bPrevSpecialChar || ((_bInAddOn && (_spec.bdStyle2 & BarcodeSpec.BCS_STOPCHAR) != 0) && _cPrevChars == _acText2.Length) && !_bPrevSpecialChar)
 					{
-						// must add LEFT-checker...
+						// must add stop char...
 						if(_bInAddOn)
 						{
-							charDef = _spec.CalcCharDef2(_spec.bdCharset2, _spec.bdCharsetSel2, _acText2, BarcodeSpec.BCSETEC4);
+							charDef = _spec.CalcCharDef2(_spec.bdCharset2, _spec.bdCharsetSel2, _acText2, StopCharIndex);
 						}
 						else
 						{
-							charDef = _spec.CalcCharDef(_spec.bdCharset, _spec.bdCharsetSel, _acText, BarcodeSpec.BCSETEC4);
-							if((_spec.bdStyle & BarcodeSpec.BCSETUPCELONG) != 0 && (_spec.bdLongBars & BarcodeSpec.BCLONGBARLCHECK) != 0)
+							charDef = _spec.CalcCharDef(_spec.bdCharset, _spec.bdCharsetSel, _acText, StopCharIndex);
+							if((_spec.bdStyle & BarcodeSpec.BCS_2BARHEIGHTS) != 0 && (_spec.bdLongBars & BarcodeSpec.BCLB_STOPCHAR) != 0)
 							{
 										// Draw bars long.
 								style |= Bars.BMSETLONGBAR;
@@ -150,33 +153,33 @@ namespace Calbevan.Barcodes
 					}
 					else
 					{
-						if(((!_bInAddOn && (_spec.bdStyle & BarcodeSpec.BCSETDBEGIN) != 0)
-							|| (_bInAddOn && (_spec.bdStyle2 & BarcodeSpec.BCSETDBEGIN) != 0))
+						if(((!_bInAddOn && (_spec.bdStyle & BarcodeSpec.BCS_SEPCHAR) != 0)
+							|| (_bInAddOn && (_spec.bdStyle2 & BarcodeSpec.BCS_SEPCHAR) != 0))
 							&& !_bPrevSpecialChar
 							&& !((_bInAddOn || _cPrevChars >= _acText.Length)
 							&& (!_bInAddOn || _cPrevChars >= _acText2.Length)))
 						{
-// must add RIGT-begin...
+// must add separator...
 							if(_bInAddOn)
 							{
-								charDef = _spec.CalcCharDef2(_spec.bdCharset2, _spec.bdCharsetSel2, _acText2, BarcodeSpec.BCSETEC5);
+								charDef = _spec.CalcCharDef2(_spec.bdCharset2, _spec.bdCharsetSel2, _acText2, SeparatorCharIndex);
 							}
 							else
 							{
-								charDef = _spec.CalcCharDef(_spec.bdCharset, _spec.bdCharsetSel, _acText, BarcodeSpec.BCSETEC5);
+								charDef = _spec.CalcCharDef(_spec.bdCharset, _spec.bdCharsetSel, _acText, SeparatorCharIndex);
 							}
 							_bPrevSpecialChar = true;
 						}
 						else
 						{
-							if((_bInAddOn || _cPrevChars >= _acText.Length) && (!_bInAddOn || _cPrevChars >= _acText2.Length) || (_bInAddOn || (_spec.bdStyle & BarcodeSpec.BCSETDCONTINUE) == 0) && (!_bInAddOn || (_spec.bdStyle2 & BarcodeSpec.BCSETDCONTINUE) == 0))
+							if((_bInAddOn || _cPrevChars >= _acText.Length) && (!_bInAddOn || _cPrevChars >= _acText2.Length) || (_bInAddOn || (_spec.bdStyle & BarcodeSpec.BCS_INTERLEAVED) == 0) && (!_bInAddOn || (_spec.bdStyle2 & BarcodeSpec.BCS_INTERLEAVED) == 0))
 							{
-// must add NEXT-charcter...
+// must add next character...
 								if(_bInAddOn || _cPrevChars >= _acText.Length)
 								{
 									if(!_bInAddOn || _cPrevChars >= _acText2.Length)
 									{
-										if(_bInAddOn || (_spec.bdStyle & BarcodeSpec.BCSETADDON) == 0)
+										if(_bInAddOn || (_spec.bdStyle & BarcodeSpec.BCS_PATCHED) == 0)
 										{
 											return false;
 										}
@@ -212,12 +215,12 @@ namespace Calbevan.Barcodes
 											break;
 										}
 									}
-									if(_cPrevChars == 0 && (_spec.bdStyle & BarcodeSpec.BCSETUPCELONG) != 0 && (_spec.bdLongBars & BarcodeSpec.BCLONGBARRIGHTF) != 0)
+									if(_cPrevChars == 0 && (_spec.bdStyle & BarcodeSpec.BCS_2BARHEIGHTS) != 0 && (_spec.bdLongBars & BarcodeSpec.BCLB_FIRSTCHAR) != 0)
 									{
 													// Draw bars long.
 										style |= Bars.BMSETLONGBAR;
 									}
-									else if(nextChar == _acText.Length - 1 && (_spec.bdStyle & BarcodeSpec.BCSETUPCELONG) != 0 && (_spec.bdLongBars & BarcodeSpec.BCLONGBARRIGHTL) != 0)
+									else if(nextChar == _acText.Length - 1 && (_spec.bdStyle & BarcodeSpec.BCS_2BARHEIGHTS) != 0 && (_spec.bdLongBars & BarcodeSpec.BCLB_LASTCHAR) != 0)
 									{
 													// Draw bars long.
 										style |= Bars.BMSETLONGBAR;
@@ -239,7 +242,7 @@ namespace Calbevan.Barcodes
 							}
 							else
 							{
-// must add CONTINUE-character...
+// must add interleaved pair...
 								CharDef recCharDef2;
 								CharDef recCharDef3;
 								if(_bInAddOn)
@@ -287,7 +290,7 @@ namespace Calbevan.Barcodes
 				else
 				{
 					charDef = _spec.CalcCharDef(_spec.bdCharset, _spec.bdCharsetSel, _acText, StartCharIndex);
-					if((_spec.bdStyle & BarcodeSpec.BCSETUPCELONG) != 0 && (_spec.bdLongBars & BarcodeSpec.BCLONGBARLEFT) != 0)
+					if((_spec.bdStyle & BarcodeSpec.BCS_2BARHEIGHTS) != 0 && (_spec.bdLongBars & BarcodeSpec.BCLB_STARTCHAR) != 0)
 					{
 								// Draw bars long.
 						style |= Bars.BMSETLONGBAR;
@@ -295,7 +298,7 @@ namespace Calbevan.Barcodes
 				}
 				_bPrevSpecialChar = true;
 			}
-STEP1:
+MeasureChar:
 			int nM = _nmPrev;
 			int nA = 0;
 			for(int nS = 0; nS < charDef.BCGETNUMSTRIPE(); nS++)
@@ -304,25 +307,25 @@ STEP1:
 				uint stripe = charDef.BCGETSTRIPE(nS);
 				if(CharDef.BCSTRIPEISBAR(stripe))
 				{
-					if((_spec.bdStyle & BarcodeSpec.BCSETBAREQUAL) == 0)
+					if((_spec.bdStyle & BarcodeSpec.BCS_1WIDTH2HEIGHTS) == 0)
 					{
 						nA += _spec.bdBarExt[CharDef.BCSTRIPEWTHIND(stripe)];
 					}
 					else
 					{
-// "BCSETBAREQUAL" -> always "1" width
+// BCS_1WIDTH2HEIGHTS -> always width index 0
 						nA += _spec.bdBarExt[0];
 					}
 				}
 				else
 				{
-					if((_spec.bdStyle & BarcodeSpec.BCSETBAREQUAL) == 0)
+					if((_spec.bdStyle & BarcodeSpec.BCS_1WIDTH2HEIGHTS) == 0)
 					{
 						nA += _spec.bdSpaceExt[CharDef.BCSTRIPEWTHIND(stripe)];
 					}
 					else
 					{
-// "BCSETBAREQUAL" -> always "1" width
+// BCS_1WIDTH2HEIGHTS -> always width index 0
 						nA += _spec.bdSpaceExt[0];
 					}
 				}

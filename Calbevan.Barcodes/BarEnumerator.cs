@@ -47,7 +47,7 @@ namespace Calbevan.Barcodes
 
 				uint stripe = charDef.BCGETSTRIPE(_stripe++);
 				bool isBar = CharDef.BCSTRIPEISBAR(stripe);
-				int ind = (0 != (spec.bdStyle & BarcodeSpec.BCSETBAREQUAL)) ? 0 : CharDef.BCSTRIPEWTHIND(stripe);
+				int ind = (0 != (spec.bdStyle & BarcodeSpec.BCS_1WIDTH2HEIGHTS)) ? 0 : CharDef.BCSTRIPEWTHIND(stripe);
 				int width = isBar ? spec.bdBarExt[ind] : spec.bdSpaceExt[ind];
 				int x = _x;
 				_x += width;
@@ -58,7 +58,7 @@ namespace Calbevan.Barcodes
 
 				BarcodeBarStyles style = 0;
 				uint charStyle = _bars.GetStyle();
-				if (0 != (charStyle & Bars.BMSETSTYLE1))
+				if (0 != (charStyle & Bars.BMSETADDON))
 				{
 					style |= BarcodeBarStyles.AddOnBar;
 				}

@@ -78,11 +78,11 @@ namespace Calbevan.Barcodes
 	internal abstract class BarcodeSpec
 	{
 		// --- varables set by specific barcode types when they are created... ---
-		public const byte BCLB_CENTRALCHAR	= 4;	// Flag for bdLabels that centers this character on the middle of a barcode.
-		public const byte BCLB_FIRSTCHAR	= 8;	// Flag for bdLabels that centers this character on the 1st character of a barcode.
-		public const byte BCLB_LASTCHAR		= 16;	// Flag for bdLabels that centers this character on the last character of a barcode.
-		public const byte BCLB_STARTCHAR	= 1;	// Flag for bdLabels that centers this character on the start char of a barcode.
-		public const byte BCLB_STOPCHAR		= 2;	// Flag for bdLabels that centers this character on the stop char of a barcode.
+		public const byte BCLB_CENTRALCHAR	= 4;	// Flag for bdLongBars: the bars of the central character are long.
+		public const byte BCLB_FIRSTCHAR	= 8;	// Flag for bdLongBars: the bars of the first data character are long.
+		public const byte BCLB_LASTCHAR		= 16;	// Flag for bdLongBars: the bars of the last data character are long.
+		public const byte BCLB_STARTCHAR	= 1;	// Flag for bdLongBars: the bars of the start character are long.
+		public const byte BCLB_STOPCHAR		= 2;	// Flag for bdLongBars: the bars of the stop character are long.
 
 		public const uint BCS_1WIDTH2HEIGHTS = 0x00010000;	// If can only be drawn in a Width : Height ratio of 1:2.
 		public const uint BCS_1WIDTHxHEIGHTS = 0x00040000;	// If can be any ratio.
@@ -104,26 +104,6 @@ namespace Calbevan.Barcodes
 		public const uint BCS_STARTCHAR		= 0x00000008; 	// If has a start char.
 		public const uint BCS_STOPCHAR		= 0x00000010; 	// If has a stop char.
 
-		// --- names under which BarCharEnumerator reads the styles and special character indices... ---
-		public const int BCSETEC3			= -2;	// Index passed to CalcCharDef for the central character.
-		public const int BCSETEC4			= -3;	// Index passed to CalcCharDef for the stop character.
-		public const int BCSETEC5			= -4;	// Index passed to CalcCharDef for the separator character.
-		public const int BCSETEC11			= -5;	// Index passed to CalcCharDef for the second start character.
-		public const uint BCSETCENTRAL		= BCS_CENTRALCHAR;		// Emit the central character at bdCentralCharInd.
-		public const uint BCSETCHECKL		= BCS_STOPCHAR;			// Emit the stop character after the last data character.
-		public const uint BCSETDBEGIN		= BCS_SEPCHAR;			// Emit a separator between data characters.
-		public const uint BCSETCONTROL		= BCS_2STARTCHARS;		// Emit a second start character.
-		public const uint BCSETADDON		= BCS_PATCHED;			// The symbol has an add-on.
-		public const uint BCSETUPCELONG		= BCS_2BARHEIGHTS;		// Some bars are long (bdLongBars says which).
-		public const uint BCSETBAREQUAL		= BCS_1WIDTH2HEIGHTS;	// Every bar and space has width index 0.
-		public const uint BCSETDCONTINUE	= BCS_INTERLEAVED;		// Characters are taken in pairs: bars of one, spaces of the next.
-		public const uint BCSETMULTIW		= BCS_CONTINUOUS;		// No inter-character gap.
-		public const byte BCLONGBARLEFT		= 1;	// bdLongBars flag: the start character is long.
-		public const byte BCLONGBARLCHECK	= 2;	// bdLongBars flag: the stop character is long.
-		public const byte BCLONGBARRIGHTF	= 8;	// bdLongBars flag: the first data character is long.
-		public const byte BCLONGBARRIGHTL	= 16;	// bdLongBars flag: the last data character is long.
-		// ... names under which BarCharEnumerator reads the styles and special character indices.
-
 		internal byte[]		bdBarExt;		// List of various bar lengths (widths) that is selected for each character and rotates through all 4 states for any given barcode.  If has bdBarExtNum = 2, then the 2 types are selected in an alternating pattern.
 		internal byte		bdBarExtNum;	// Length of the bdBarExt list, which is usually 1.
 		internal byte		bdBottomMargin;	// Number of modules in the bottom margin of the barcode (the quiet zone-- all 4 zones must be clear).
@@ -137,7 +117,7 @@ namespace Calbevan.Barcodes
 		internal byte[]		bdCharsetSel2;	// Character set selector for second character set.
 		internal byte		bdInterCharExt;	// Width of the bars and spaces between chars (0=none, within character separation)..
 		internal byte		bdLeftMargin;	// Number of modules of 'quiet zone' on the left side of a barcode.
-		internal byte		bdLongBars;		// Number of times the long bar width is longer. Only applicable if BCS_2BARHEIGHTS is set.
+		internal byte		bdLongBars;		// Which characters have long bars (BCLB_* flags). Only applicable if BCS_2BARHEIGHTS is set.
 		internal byte		bdRightMargin;	// Number of modules of 'quiet zone' on the right side of a barcode.
 
 		internal byte[]		bdSpaceExt;	// List of various space lengths (widths) that can be selected for each character and rotates through all 4 states for any given barcode.

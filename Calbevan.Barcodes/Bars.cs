@@ -3,8 +3,8 @@ namespace Calbevan.Barcodes
 	/// <summary>One character of a symbol as BarCharEnumerator hands it out: its stripes, where it starts and how wide it is.</summary>
 	internal class Bars
 	{
-		public const uint BMSETSTYLE0	= 1;	// Character of the main symbol.
-		public const uint BMSETSTYLE1	= 2;	// Character of the add-on.
+		public const uint BMSETMAIN		= 1;	// Character of the main symbol.
+		public const uint BMSETADDON	= 2;	// Character of the add-on.
 		public const uint BMSETBEGIN	= 4;	// First character of the main symbol.
 		public const uint BMSETBEGINA	= 8;	// First character of the add-on.
 		public const uint BMSETLONGBAR	= 16;	// The whole character is drawn with long bars.
