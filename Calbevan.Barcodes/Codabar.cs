@@ -36,9 +36,9 @@ namespace Calbevan.Barcodes
 				| ((b & 0x00000001) << 3)
 				| ((a & 0x00000002) << 4) | 0x00000010
 				| ((b & 0x00000002) << 6)
-				| ((a & 0x00000004) << 7) | BCS_3CHARSETS
+				| ((a & 0x00000004) << 7) | 0x00000100
 				| ((b & 0x00000004) << 9)
-				| ((a & 0x00000008) << 10) | BCS_2STARTCHARS;
+				| ((a & 0x00000008) << 10) | 0x00001000;
 		}
 
 		static CharDef[] _chardef_codabar = new CharDef[] {
@@ -75,35 +75,35 @@ namespace Calbevan.Barcodes
 		public override CharDef CalcCharDef(CharDef[][] aaABC, byte[] aCharsetSel, char[] text, int ind)
 		{
 			if(ind<0 || ind>=text.Length)return null;
-			char _ch=text[ind];
-			if(_ch>='0' && _ch<='9'){
-				return aaABC[0][1+_ch-'0'+1+0+3];
-			}else if(_ch>='A' && _ch<='D'){
-				_ch+=(char)('a'-'A');
+			char ch=text[ind];
+			if(ch>='0' && ch<='9'){
+				return aaABC[0][ch-'0'+5];
+			}else if(ch>='A' && ch<='D'){
+				ch+=(char)('a'-'A');
 			}
-			switch(_ch){
+			switch(ch){
 				case 'T':
 				case 't':
-					_ch='a';
+					ch='a';
 					break;
 				case 'N':
 				case 'n':
-					_ch='b';
+					ch='b';
 					break;
 				case '*':
-					_ch='c';
+					ch='c';
 					break;
 				case 'E':
 				case 'e':
-					_ch='d';
+					ch='d';
 					break;
 			}
-			if(_ch>='a' && _ch<='d'){
-				return aaABC[0][1+_ch-'a'+1+0+3+10];
+			if(ch>='a' && ch<='d'){
+				return aaABC[0][ch-'a'+15];
 			}
-			for(int _i=1+1+0+3+10+4; _i<=24; _i++){
-				if(aaABC[0][_i]._BCGETCHARCODE()==_ch){
-					return aaABC[0][_i];
+			for(int i=19; i<=24; i++){
+				if(aaABC[0][i]._BCGETCHARCODE()==ch){
+					return aaABC[0][i];
 				}
 			}
 			return null;

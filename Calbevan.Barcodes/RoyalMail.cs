@@ -67,9 +67,8 @@ namespace Calbevan.Barcodes
 
 		static private uint _RMC(uint a, uint b, uint c, uint d)
 		{
-			const uint RMC_CASEINSENSITIVE = 2097152;
-
-			return ((uint)d<<4)|8u|((uint)c<<10)|BCS_CHECKCHAR|((uint)b<<16)|BCS_CASESENSITIVE|((uint)a<<22)|RMC_CASEINSENSITIVE;
+			// Bars of height kinds a, b, c, d, each followed by a space; a 3-bit stripe is the bar bit and the height kind above it
+			return (d<<4)|0x8u|(c<<10)|0x200u|(b<<16)|0x8000u|(a<<22)|0x200000u;
 		}
 
 		public RoyalMail()
