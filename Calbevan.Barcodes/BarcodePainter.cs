@@ -81,7 +81,7 @@ namespace Calbevan.Barcodes
 			_clrBack = backColor;
 			_clrText = foreColor;
 			_brushText = new SolidBrush(_clrText);
-			if ((_flags & BarcodeDrawFlags.CalculateSizeOnly) != (BarcodeDrawFlags) 0L || (_flags & BarcodeDrawFlags.NoDrawBackground) != (BarcodeDrawFlags) 0L)
+			if ((_flags & BarcodeDrawFlags.CalculateSizeOnly) != 0 || (_flags & BarcodeDrawFlags.NoDrawBackground) != 0)
 			{
 				_brushBack = null;
 			}
@@ -108,14 +108,14 @@ namespace Calbevan.Barcodes
 			float bottomMargin = (symbol.GetMargin(BarcodeClearArea.Bottom) * _iRef);
 			topMargin = topMargin * _vyUPM / _vyd;
 			bottomMargin = bottomMargin * _vyUPM / _vyd;
-			if (((style & 0x800) == 0) || ((_flags & BarcodeDrawFlags.UniBarHeight) != (BarcodeDrawFlags) 0L))
+			if (((style & BarcodeSpec.BCS_2BARHEIGHTS) == 0) || ((_flags & BarcodeDrawFlags.UniBarHeight) != 0))
 			{
-				if ((_flags & BarcodeDrawFlags.HideMainText) == (BarcodeDrawFlags) 0L)
+				if ((_flags & BarcodeDrawFlags.HideMainText) == 0)
 				{
-					if ((_flags & BarcodeDrawFlags.MainTextAtTop) == (BarcodeDrawFlags) 0L)
+					if ((_flags & BarcodeDrawFlags.MainTextAtTop) == 0)
 					{
 						_flags |= BarcodeDrawFlags.MainTextAtBottom;
-						if ((_flags & BarcodeDrawFlags.HideAddOnText) != (BarcodeDrawFlags) 0L)
+						if ((_flags & BarcodeDrawFlags.HideAddOnText) != 0)
 						{
 							_iBottomGapForText = bottomMargin;
 							_iLongBarBottomGap = (_iBottomGapForText + _fm.tmHeight) - _barcode._raiseBottomTextBy;
@@ -124,7 +124,7 @@ namespace Calbevan.Barcodes
 							_iAddonTopGap = _iTopGap;
 							_iAddonBottomGap = _iLongBarBottomGap;
 						}
-						else if ((_flags & BarcodeDrawFlags.AddOnTextAtBottom) == (BarcodeDrawFlags) 0L)
+						else if ((_flags & BarcodeDrawFlags.AddOnTextAtBottom) == 0)
 						{
 							_flags |= BarcodeDrawFlags.AddOnTextAtTop;
 							_iBottomGapForText = bottomMargin;
@@ -146,7 +146,7 @@ namespace Calbevan.Barcodes
 							_iAddonBottomGap = _iLongBarBottomGap;
 						}
 					}
-					else if ((_flags & BarcodeDrawFlags.HideAddOnText) != (BarcodeDrawFlags) 0L)
+					else if ((_flags & BarcodeDrawFlags.HideAddOnText) != 0)
 					{
 						_iTopGapForText = topMargin;
 						_iTopGap = (_iTopGapForText + _fm.tmHeight) - _barcode._lowerTopTextBy;
@@ -155,7 +155,7 @@ namespace Calbevan.Barcodes
 						_iAddonBottomGap = _iLongBarBottomGap;
 						_iAddonTopGap = _iTopGap;
 					}
-					else if ((_flags & BarcodeDrawFlags.AddOnTextAtBottom) == (BarcodeDrawFlags) 0L)
+					else if ((_flags & BarcodeDrawFlags.AddOnTextAtBottom) == 0)
 					{
 						_flags |= BarcodeDrawFlags.AddOnTextAtTop;
 						_iTopGapForText = topMargin;
@@ -177,7 +177,7 @@ namespace Calbevan.Barcodes
 						_iAddonTopGap = _iTopGap;
 					}
 				}
-				else if ((_flags & BarcodeDrawFlags.HideAddOnText) != (BarcodeDrawFlags) 0L)
+				else if ((_flags & BarcodeDrawFlags.HideAddOnText) != 0)
 				{
 					_iAddonBottomGap = bottomMargin;
 					_iAddonTopGap = topMargin;
@@ -185,7 +185,7 @@ namespace Calbevan.Barcodes
 					_iShortBarBottomGap = bottomMargin;
 					_iTopGap = topMargin;
 				}
-				else if ((_flags & BarcodeDrawFlags.AddOnTextAtBottom) == (BarcodeDrawFlags) 0L)
+				else if ((_flags & BarcodeDrawFlags.AddOnTextAtBottom) == 0)
 				{
 					_flags |= BarcodeDrawFlags.AddOnTextAtTop;
 					_iAddonTopGapForText = topMargin;
@@ -205,17 +205,17 @@ namespace Calbevan.Barcodes
 					_iTopGap = topMargin;
 				}
 			}
-			else if ((_flags & BarcodeDrawFlags.HideMainText) != (BarcodeDrawFlags) 0L)
+			else if ((_flags & BarcodeDrawFlags.HideMainText) != 0)
 			{
 				_iLongBarBottomGap = bottomMargin;
 				_iShortBarBottomGap = bottomMargin + (((_fm.tmHeight + _fm.InternalLeading) - _fm.CellDescent) / 2f);
 				_iTopGap = topMargin;
-				if ((_flags & BarcodeDrawFlags.HideAddOnText) != (BarcodeDrawFlags) 0L)
+				if ((_flags & BarcodeDrawFlags.HideAddOnText) != 0)
 				{
 					_iAddonBottomGap = _iLongBarBottomGap;
 					_iAddonTopGap = _iTopGap;
 				}
-				else if ((_flags & BarcodeDrawFlags.AddOnTextAtBottom) != (BarcodeDrawFlags) 0L)
+				else if ((_flags & BarcodeDrawFlags.AddOnTextAtBottom) != 0)
 				{
 					_iAddonBottomGapForText = _iLongBarBottomGap;
 					_iAddonBottomGap = (_iLongBarBottomGap + _fm.tmHeight) - _barcode._raiseBottomTextBy;
@@ -229,18 +229,18 @@ namespace Calbevan.Barcodes
 					_iAddonBottomGap = _iLongBarBottomGap;
 				}
 			}
-			else if ((_flags & BarcodeDrawFlags.MainTextAtTop) != (BarcodeDrawFlags) 0L)
+			else if ((_flags & BarcodeDrawFlags.MainTextAtTop) != 0)
 			{
 				_iTopGapForText = topMargin;
 				_iTopGap = (_iTopGapForText + _fm.tmHeight) - _barcode._lowerTopTextBy;
 				_iLongBarBottomGap = bottomMargin;
 				_iShortBarBottomGap = (_iLongBarBottomGap + _fm.InternalLeading) + (_fm.CellAscent / 2f);
-				if ((_flags & BarcodeDrawFlags.HideAddOnText) != (BarcodeDrawFlags) 0L)
+				if ((_flags & BarcodeDrawFlags.HideAddOnText) != 0)
 				{
 					_iAddonBottomGap = _iLongBarBottomGap;
 					_iAddonTopGap = _iTopGap;
 				}
-				else if ((_flags & BarcodeDrawFlags.AddOnTextAtBottom) != (BarcodeDrawFlags) 0L)
+				else if ((_flags & BarcodeDrawFlags.AddOnTextAtBottom) != 0)
 				{
 					_iAddonBottomGapForText = _iLongBarBottomGap;
 					_iAddonBottomGap = (_iAddonBottomGapForText + _fm.tmHeight) - _barcode._raiseBottomTextBy;
@@ -269,12 +269,12 @@ namespace Calbevan.Barcodes
 					_iShortBarBottomGap = (_iBottomGapForText + _fm.tmHeight) - _barcode._raiseBottomTextBy;
 					_iLongBarBottomGap = (_iShortBarBottomGap - _fm.CellDescent) - (_fm.CellAscent / 2f);
 				}
-				if ((_flags & BarcodeDrawFlags.HideAddOnText) != (BarcodeDrawFlags) 0L)
+				if ((_flags & BarcodeDrawFlags.HideAddOnText) != 0)
 				{
 					_iAddonBottomGap = _iLongBarBottomGap;
 					_iAddonTopGap = _iTopGap;
 				}
-				else if ((_flags & BarcodeDrawFlags.AddOnTextAtBottom) == (BarcodeDrawFlags) 0L)
+				else if ((_flags & BarcodeDrawFlags.AddOnTextAtBottom) == 0)
 				{
 					_flags |= BarcodeDrawFlags.AddOnTextAtTop;
 					_iAddonTopGapForText = _iTopGap;
@@ -304,15 +304,15 @@ namespace Calbevan.Barcodes
 			PrepareDC();
 			CalcPositions();
 			Region region = null;
-			if (((_flags & BarcodeDrawFlags.Clip) != (BarcodeDrawFlags) 0L) && ((_flags & BarcodeDrawFlags.CalculateSizeOnly) == (BarcodeDrawFlags) 0L))
+			if (((_flags & BarcodeDrawFlags.Clip) != 0) && ((_flags & BarcodeDrawFlags.CalculateSizeOnly) == 0))
 			{
 				region = _g.Clip;
 				_g.IntersectClip(_rectOrig);
 			}
 			DrawBars();
-			if (((_flags & BarcodeDrawFlags.CalculateSizeOnly) == (BarcodeDrawFlags) 0L) && ((_flags & BarcodeDrawFlags.DrawBackgroundOnly) == (BarcodeDrawFlags) 0L))
+			if (((_flags & BarcodeDrawFlags.CalculateSizeOnly) == 0) && ((_flags & BarcodeDrawFlags.DrawBackgroundOnly) == 0))
 			{
-				if ((_flags & BarcodeDrawFlags.DrawTextOnly) == (BarcodeDrawFlags) 0L)
+				if ((_flags & BarcodeDrawFlags.DrawTextOnly) == 0)
 				{
 					DrawTexts();
 				}
@@ -342,15 +342,15 @@ namespace Calbevan.Barcodes
 		private void DrawAlignedChars(Graphics g, char[] text, int off, int len, float x, float y, Font font, FontMetric fm, Brush brush, uint align)
 		{
 			float yOffset;
-			if ((align & 8L) != 0L)
+			if ((align & TA_TOP) != 0)
 			{
 				yOffset = 0f;
 			}
-			else if ((align & 0x20L) != 0L)
+			else if ((align & TA_BOTTOM) != 0)
 			{
 				yOffset = -(fm.CellAscent + fm.CellDescent);
 			}
-			else if ((align & 0x40L) != 0L)
+			else if ((align & TA_VCENTER) != 0)
 			{
 				yOffset = -(fm.CellAscent + fm.CellDescent) / 2f;
 			}
@@ -360,11 +360,11 @@ namespace Calbevan.Barcodes
 			}
 			string str = new string(text, off, len);
 			StringFormat format = new StringFormat(StringFormatFlags.NoWrap);
-			if ((align & 2L) != 0L)
+			if ((align & TA_RIGHT) != 0)
 			{
 				format.Alignment = StringAlignment.Far;
 			}
-			else if ((align & 4L) != 0L)
+			else if ((align & TA_CENTER) != 0)
 			{
 				format.Alignment = StringAlignment.Center;
 			}
@@ -409,10 +409,10 @@ namespace Calbevan.Barcodes
 			RectangleF rectf = new RectangleF(0f, 0f, 0f, 0f);
 			BarcodeSymbol symbol = _barcode._symbol;
 			uint symbolStyle = symbol.GetStyle();
-			if (((_brushBack != null) && ((_flags & BarcodeDrawFlags.CalculateSizeOnly) == (BarcodeDrawFlags) 0L)) && ((_flags & BarcodeDrawFlags.NoDrawBackground) == (BarcodeDrawFlags) 0L))
+			if (((_brushBack != null) && ((_flags & BarcodeDrawFlags.CalculateSizeOnly) == 0)) && ((_flags & BarcodeDrawFlags.NoDrawBackground) == 0))
 			{
 				_g.FillRectangle(_brushBack, _vrcActualRect);
-				if ((_flags & BarcodeDrawFlags.PaintWholeRect) != (BarcodeDrawFlags) 0L)
+				if ((_flags & BarcodeDrawFlags.PaintWholeRect) != 0)
 				{
 					_g.FillRectangle(_brushBack, _rectOrig);
 				}
@@ -432,7 +432,7 @@ namespace Calbevan.Barcodes
 			_nShortBarStart2 = -1f;
 			_nShortBarEnd2 = -1f;
 			int prevWidth = 0;
-			int prevX = prevWidth;
+			int prevX = 0;
 			BarcodeBarStyles prevStyle = 0;
 			BarEnumerator enumerator = _barcode.EnumerateBars(1);
 			while (enumerator.MoveNext())
@@ -463,7 +463,7 @@ namespace Calbevan.Barcodes
 				rectf.Width = (width * _vxUPM) / _vxd;
 				rectf.Y = _vrcActualRect2.Y + ((_vyd > 0f) ? topGap : -topGap);
 				rectf.Height = (((_vrcActualRect2.Y + _vrcActualRect2.Height) - ((_vyd > 0f) ? bottomGap : -bottomGap)) - rectf.Y);
-				if ((symbolStyle & 0x10000) != 0)
+				if ((symbolStyle & BarcodeSpec.BCS_1WIDTH2HEIGHTS) != 0)
 				{
 					float royalMailShift;
 					float postnetShift;
@@ -563,7 +563,7 @@ namespace Calbevan.Barcodes
 				prevStyle = style;
 				prevX = x;
 				prevWidth = width;
-				if ((((_flags & BarcodeDrawFlags.CalculateSizeOnly) == (BarcodeDrawFlags) 0L) && ((_flags & BarcodeDrawFlags.DrawTextOnly) == (BarcodeDrawFlags) 0L)) && (((_flags & BarcodeDrawFlags.DrawBackgroundOnly) == (BarcodeDrawFlags) 0L) && ((topGap + bottomGap) < _vrcActualRect2.Height)))
+				if ((((_flags & BarcodeDrawFlags.CalculateSizeOnly) == 0) && ((_flags & BarcodeDrawFlags.DrawTextOnly) == 0)) && (((_flags & BarcodeDrawFlags.DrawBackgroundOnly) == 0) && ((topGap + bottomGap) < _vrcActualRect2.Height)))
 				{
 					_g.FillRectangle(_brushText, rectf);
 				}
@@ -583,7 +583,6 @@ namespace Calbevan.Barcodes
 			_nShortBarStart2 = _vrcActualRect2.X + ((_nShortBarStart2 * _vxUPM) / _vxd);
 			_nShortBarEnd2 = _vrcActualRect2.X + ((_nShortBarEnd2 * _vxUPM) / _vxd);
 			_barcode.SetActualMainRectangle(_nMainBarStart, (_vrcActualRect2.Y + _iTopGap), _nMainBarEnd - _nMainBarStart, ((_vrcActualRect2.Y + _vrcActualRect2.Height) - ((_vrcActualRect2.Y + _iTopGap))) - _iLongBarBottomGap);
-			RectangleF actualAddOnRectangle = _barcode.ActualAddOnRectangle;
 			_barcode.SetActualAddOnRectangle(_nAddOnStart, (_vrcActualRect2.Y + _iAddonTopGap), _nAddOnEnd - _nAddOnStart, ((_vrcActualRect2.Y + _vrcActualRect2.Height) - ((_vrcActualRect2.Y + _iAddonTopGap))) - _iAddonBottomGap);
 		}
 
@@ -603,11 +602,11 @@ namespace Calbevan.Barcodes
 			{
 				_flags |= BarcodeDrawFlags.HideMainText;
 			}
-			if ((_flags & BarcodeDrawFlags.AddOnTextAtTop) != (BarcodeDrawFlags) 0L)
+			if ((_flags & BarcodeDrawFlags.AddOnTextAtTop) != 0)
 			{
 				_flags &= ~BarcodeDrawFlags.AddOnTextAtBottom;
 			}
-			if ((_flags & BarcodeDrawFlags.MainTextAtBottom) != (BarcodeDrawFlags) 0L)
+			if ((_flags & BarcodeDrawFlags.MainTextAtBottom) != 0)
 			{
 				_flags &= ~BarcodeDrawFlags.MainTextAtTop;
 			}
@@ -633,23 +632,22 @@ namespace Calbevan.Barcodes
 			}
 			float centerX = _rectOrig.X + (_rectOrig.Width / 2f);
 			float centerY = _rectOrig.Y + (_rectOrig.Height / 2f);
-			DrawAlignedChars(_g, text.ToCharArray(), 0, text.Length, centerX, centerY, _fontNormal, _fm, _brushText, 0x14);
+			DrawAlignedChars(_g, text.ToCharArray(), 0, text.Length, centerX, centerY, _fontNormal, _fm, _brushText, TA_CENTER | TA_BASELINE);
 		}
 
 		private void DrawTexts()
 		{
 			RectangleF rectf = new RectangleF(0f, 0f, 0f, 0f);
 			BarcodeSymbol symbol = _barcode._symbol;
-			uint symbolStyle = 0;
-			symbolStyle = symbol.GetStyle();
+			uint symbolStyle = symbol.GetStyle();
 			char[] addOnCaption = this.GetAddOnCaption();
 			if (addOnCaption != null)
 			{
-				if ((_flags & BarcodeDrawFlags.HideAddOnText) == (BarcodeDrawFlags) 0L)
+				if ((_flags & BarcodeDrawFlags.HideAddOnText) == 0)
 				{
 					rectf.X = _nAddOnStart;
 					rectf.Width = _nAddOnEnd - rectf.X;
-					if ((_flags & BarcodeDrawFlags.AddOnTextAtTop) == (BarcodeDrawFlags) 0L)
+					if ((_flags & BarcodeDrawFlags.AddOnTextAtTop) == 0)
 					{
 						rectf.Y = (_vrcActualRect2.Y + _vrcActualRect2.Height) - ((_vyd > 0f) ? _iAddonBottomGap : -_iAddonBottomGap);
 						rectf.Height = ((_vrcActualRect2.Y + _vrcActualRect2.Height) - rectf.Y) - ((_vyd > 0f) ? _iAddonBottomGapForText : -_iAddonBottomGapForText);
@@ -660,11 +658,11 @@ namespace Calbevan.Barcodes
 						rectf.Height = (_vrcActualRect2.Y - rectf.Y) + ((_vyd > 0f) ? _iAddonTopGap : -_iAddonTopGap);
 					}
 				}
-				if ((_flags & BarcodeDrawFlags.NoStretchText) != (BarcodeDrawFlags) 0L)
+				if ((_flags & BarcodeDrawFlags.NoStretchText) != 0)
 				{
 					float x = rectf.X + (rectf.Width / 2f);
 					float y = rectf.Y;
-					DrawAlignedChars(_g, addOnCaption, 0, addOnCaption.Length, x, y, _fontNormal, _fm, _brushText, 12u);
+					DrawAlignedChars(_g, addOnCaption, 0, addOnCaption.Length, x, y, _fontNormal, _fm, _brushText, TA_CENTER | TA_TOP);
 				}
 				else
 				{
@@ -672,7 +670,7 @@ namespace Calbevan.Barcodes
 					{
 						float x = rectf.X + ((rectf.Width * ((2 * i) + 1)) / (2 * addOnCaption.Length));
 						float y = rectf.Y;
-						DrawAlignedChars(_g, addOnCaption, i, 1, x, y, _fontNormal, _fm, _brushText, 12u);
+						DrawAlignedChars(_g, addOnCaption, i, 1, x, y, _fontNormal, _fm, _brushText, TA_CENTER | TA_TOP);
 					}
 				}
 			}
@@ -680,9 +678,9 @@ namespace Calbevan.Barcodes
 			int firstGroupLength = 0;
 			int secondGroupLength = 0;
 			char[] caption = this.GetCaption();
-			if ((_flags & BarcodeDrawFlags.HideMainText) == (BarcodeDrawFlags) 0L)
+			if ((_flags & BarcodeDrawFlags.HideMainText) == 0)
 			{
-				if (((symbolStyle & 0x800) != 0) && ((_flags & (BarcodeDrawFlags.MainTextAtTop | BarcodeDrawFlags.UniBarHeight)) == (BarcodeDrawFlags) 0L) && (_barcode._acMsg == null))
+				if (((symbolStyle & BarcodeSpec.BCS_2BARHEIGHTS) != 0) && ((_flags & (BarcodeDrawFlags.MainTextAtTop | BarcodeDrawFlags.UniBarHeight)) == 0) && (_barcode._acMsg == null))
 				{
 					bool hasAddOn;
 					startIndex = 0;
@@ -730,7 +728,7 @@ namespace Calbevan.Barcodes
 					{
 						float x = rectf.X + ((rectf.Width * ((2 * ((i - startIndex) + 1)) - 1)) / (2 * firstGroupLength));
 						float y = rectf.Y + rectf.Height;
-						DrawAlignedChars(_g, caption, i, 1, x, y, _fontNormal, _fm, _brushText, 20u);
+						DrawAlignedChars(_g, caption, i, 1, x, y, _fontNormal, _fm, _brushText, TA_CENTER | TA_BASELINE);
 					}
 					rectf.X = _nShortBarStart2;
 					rectf.Width = _nShortBarEnd2 - rectf.X;
@@ -738,7 +736,7 @@ namespace Calbevan.Barcodes
 					{
 						float x = rectf.X + ((rectf.Width * ((2 * (i - firstGroupLength - startIndex + 1)) - 1)) / (2 * secondGroupLength));
 						float y = rectf.Y + rectf.Height;
-						DrawAlignedChars(_g, caption, i, 1, x, y, _fontNormal, _fm, _brushText, 20u);
+						DrawAlignedChars(_g, caption, i, 1, x, y, _fontNormal, _fm, _brushText, TA_CENTER | TA_BASELINE);
 					}
 					hasAddOn = false;
 					switch (_barcode._type)
@@ -753,21 +751,21 @@ namespace Calbevan.Barcodes
 					if (startIndex > 0)
 					{
 						rectf.X = _vrcActualRect2.X;
-						rectf.Width = (rectf.X - rectf.X) + (((symbol.GetMargin(BarcodeClearArea.Left) * _iRef) * _vxUPM) / _vxd);
+						rectf.Width = ((symbol.GetMargin(BarcodeClearArea.Left) * _iRef) * _vxUPM) / _vxd;
 						float x = rectf.X;
 						float y = rectf.Y + rectf.Height;
-						DrawAlignedChars(_g, caption, 0, 1, x, y, _UPCSmallFont, _fmUPCSmall, _brushText, 17u);
+						DrawAlignedChars(_g, caption, 0, 1, x, y, _UPCSmallFont, _fmUPCSmall, _brushText, TA_LEFT | TA_BASELINE);
 					}
 					if (((caption.Length - startIndex) - firstGroupLength) - secondGroupLength > 0)
 					{
 						uint align;
 						if (hasAddOn)
 						{
-							align = 20;
+							align = TA_CENTER | TA_BASELINE;
 						}
 						else
 						{
-							align = 0x12;
+							align = TA_RIGHT | TA_BASELINE;
 						}
 						rectf.X = _nMainBarEnd;
 						if (hasAddOn)
@@ -795,7 +793,7 @@ namespace Calbevan.Barcodes
 				{
 					rectf.X = _nMainBarStart;
 					rectf.Width = _nMainBarEnd - rectf.X;
-					if ((_flags & BarcodeDrawFlags.MainTextAtTop) != (BarcodeDrawFlags) 0L)
+					if ((_flags & BarcodeDrawFlags.MainTextAtTop) != 0)
 					{
 						rectf.Y = _vrcActualRect2.Y + _iTopGapForText;
 						rectf.Height = (_vrcActualRect2.Y - rectf.Y) + _iTopGap;
@@ -805,11 +803,11 @@ namespace Calbevan.Barcodes
 						rectf.Y = (_vrcActualRect2.Y + _vrcActualRect2.Height) - _iLongBarBottomGap;
 						rectf.Height = ((_vrcActualRect2.Y + _vrcActualRect2.Height) - rectf.Y) - _iBottomGapForText;
 					}
-					if ((_flags & BarcodeDrawFlags.NoStretchText) != (BarcodeDrawFlags) 0L)
+					if ((_flags & BarcodeDrawFlags.NoStretchText) != 0)
 					{
 						float x = rectf.X + (rectf.Width / 2f);
 						float y = rectf.Y;
-						DrawAlignedChars(_g, caption, 0, caption.Length, x, y, _fontNormal, _fm, _brushText, 12u);
+						DrawAlignedChars(_g, caption, 0, caption.Length, x, y, _fontNormal, _fm, _brushText, TA_CENTER | TA_TOP);
 					}
 					else
 					{
@@ -817,15 +815,14 @@ namespace Calbevan.Barcodes
 						{
 							float x = rectf.X + ((rectf.Width * ((2 * i) + 1)) / (2 * caption.Length));
 							float y = rectf.Y;
-							DrawAlignedChars(_g, caption, i, 1, x, y, _fontNormal, _fm, _brushText, 12u);
+							DrawAlignedChars(_g, caption, i, 1, x, y, _fontNormal, _fm, _brushText, TA_CENTER | TA_TOP);
 						}
 					}
 				}
 			}
 			if (_copyrightText != null)
 			{
-				string copyrightText = _copyrightText;
-				DrawAlignedChars(_g, copyrightText.ToCharArray(), 0, copyrightText.Length, _vrcActualRect.X + (_vrcActualRect.Width / 2f), _bCopyrightTextAbove ? _vrcActualRect.Y : (_vrcActualRect.Y + _vrcActualRect.Height), _fontCopyright, _fmCopyright, _brushText, (uint) ((_bCopyrightTextAbove ? 8 : 0x20) | 4));
+				DrawAlignedChars(_g, _copyrightText.ToCharArray(), 0, _copyrightText.Length, _vrcActualRect.X + (_vrcActualRect.Width / 2f), _bCopyrightTextAbove ? _vrcActualRect.Y : (_vrcActualRect.Y + _vrcActualRect.Height), _fontCopyright, _fmCopyright, _brushText, (_bCopyrightTextAbove ? TA_TOP : TA_BOTTOM) | TA_CENTER);
 			}
 		}
 
@@ -851,7 +848,7 @@ namespace Calbevan.Barcodes
 		{
 			FontFamily fontFamily = font.FontFamily;
 			FontStyle style = font.Style;
-			float scale = (_pageFactor == 1f) ? (font.GetHeight(_g) / ((float) fontFamily.GetLineSpacing(style))) : (EmPixels(font) / (fontFamily.GetEmHeight(style) * _pageFactor));
+			float scale = (_pageFactor == 1f) ? (font.GetHeight(_g) / fontFamily.GetLineSpacing(style)) : (EmPixels(font) / (fontFamily.GetEmHeight(style) * _pageFactor));
 			return new FontMetric(fontFamily.GetCellAscent(style), fontFamily.GetCellDescent(style), fontFamily.GetEmHeight(style), fontFamily.GetLineSpacing(style), scale);
 		}
 
@@ -879,7 +876,7 @@ namespace Calbevan.Barcodes
 					divisor = 5;
 					break;
 			}
-			_iCopyrightTextGap = _vrcActualRect.Height / ((float) divisor);
+			_iCopyrightTextGap = _vrcActualRect.Height / divisor;
 			if (_bCopyrightTextAbove)
 			{
 				_vrcActualRect2.Y = _vrcActualRect.Y + _iCopyrightTextGap;
@@ -918,7 +915,7 @@ namespace Calbevan.Barcodes
 				_fontNormal = _fontOld;
 			}
 			_fm = this.GetFontMetric(_fontNormal, _g);
-			bool flag = false;
+			bool useSmallFont = false;
 			switch (_barcode._type)
 			{
 				case BarcodeType.UPCA:
@@ -927,11 +924,11 @@ namespace Calbevan.Barcodes
 				case BarcodeType.UPCA_5:
 				case BarcodeType.UPCE_2:
 				case BarcodeType.UPCE_5:
-					flag |= (_flags & BarcodeDrawFlags.NoUpcSmallFont) == (BarcodeDrawFlags) 0L;
-					flag &= (_flags & BarcodeDrawFlags.HideMainText) == (BarcodeDrawFlags) 0L;
+					useSmallFont |= (_flags & BarcodeDrawFlags.NoUpcSmallFont) == 0;
+					useSmallFont &= (_flags & BarcodeDrawFlags.HideMainText) == 0;
 					break;
 			}
-			if (flag)
+			if (useSmallFont)
 			{
 				_UPCSmallFont = new Font(fontFamily, (_fontNormal.Size * 8f) / 10f, _fontNormal.Style, _fontNormal.Unit);
 				_fmUPCSmall = this.GetFontMetric(_UPCSmallFont, _g);
