@@ -479,7 +479,7 @@ namespace Calbevan.Barcodes
 			BarcodeOrientation orientation, Font font, Color clrFore, Color clrBack,
 			BarcodeDrawFlags flags, string textOnlyString)
 		{
-			float				width, height, raw, raw_h;
+			float				width, height, raw;
 			int					angle, i, j;
 			RectangleF			rc;
 			Matrix				m, x;
@@ -502,7 +502,7 @@ namespace Calbevan.Barcodes
 
 			// Calculate real width and height depending on orientation
 			width = raw = rect.Width;
-			height = raw_h = rect.Height;
+			height = rect.Height;
 			if ((flags & BarcodeDrawFlags.WidthPerModule) != 0)
 			{
 				i = ModuleCount;
@@ -677,25 +677,22 @@ namespace Calbevan.Barcodes
 		public void MakeImage(ImageFormat imageFormat, int barcodeWidth, int barcodeHeight,
 			bool isBarWidth, bool transparent, string textOnly, Stream os)
 		{
-			Image			i;
+			Image			image;
 
 			// Create bitmap; a transparent GIF comes out with black as its transparent colour, bars included, so GIF stays opaque
-			i = PrepareImage(barcodeWidth, barcodeHeight, isBarWidth, transparent && imageFormat != ImageFormat.Gif, textOnly);
+			image = PrepareImage(barcodeWidth, barcodeHeight, isBarWidth, transparent && imageFormat != ImageFormat.Gif, textOnly);
 
 			// Save bitmap
 			try
 			{
 				if (os != null)
 				{
-					if (imageFormat == ImageFormat.Jpeg)
-						i.Save(os, imageFormat);
-					else
-						i.Save(os, imageFormat);
+					image.Save(os, imageFormat);
 				}
 			}
 			finally
 			{
-				i.Dispose();
+				image.Dispose();
 			}
 		}
 
@@ -710,15 +707,15 @@ namespace Calbevan.Barcodes
 		internal Image PrepareImage(int barcodeWidth, int barcodeHeight,
 			bool isBarWidth, bool transparent, string textOnly)
 		{
-			int				rw, rh, iw, ih;
+			int				rw, iw, ih;
 			int				i;
 			Image			b;
 			Graphics		g;
 			Rectangle		rc;
-			bool			noPixAlign;
+			bool			oldPixelAligned;
 			
 			// Force pixel alignment
-			noPixAlign = PixelAligned;
+			oldPixelAligned = PixelAligned;
 			PixelAligned = true;
 
 			// Figure out real width and height
@@ -764,7 +761,7 @@ namespace Calbevan.Barcodes
 				((Bitmap) b).MakeTransparent(_clrBack);
 
 			// Restore properties
-			PixelAligned = noPixAlign;
+			PixelAligned = oldPixelAligned;
 
 			// Destroy graphics
 			g.Dispose();
@@ -1224,9 +1221,6 @@ namespace Calbevan.Barcodes
 				case BarcodeType.CODE128C:
 					for (i = 0; i < chk.Length; i++)
 						chk[i] = (char) (chk[i] | 128);
-					return chk;
-				case BarcodeType.POSTNET:
-				case BarcodeType.CODE93:
 					return chk;
 				default:
 					return chk;

@@ -268,7 +268,7 @@ namespace Calbevan.Barcodes
 		/// </remarks>
 		public int GetInterCharExt()
 		{
-			return (int)this._spec.bdInterCharExt;
+			return this._spec.bdInterCharExt;
 		}
 
 		/*
@@ -295,19 +295,19 @@ namespace Calbevan.Barcodes
 			switch (marginID)
 			{
 				case BarcodeClearArea.Left:
-					return (int)this._spec.bdLeftMargin;
+					return this._spec.bdLeftMargin;
 
 				case BarcodeClearArea.Top:
-					return (int)this._spec.bdTopMargin;
+					return this._spec.bdTopMargin;
 
 				case BarcodeClearArea.Right:
-					return (int)this._spec.bdRightMargin;
+					return this._spec.bdRightMargin;
 
 				case BarcodeClearArea.Bottom:
-					return (int)this._spec.bdBottomMargin;
+					return this._spec.bdBottomMargin;
 
 				case BarcodeClearArea.Middle:
-					return (int)this._spec.bdCentralMargin;
+					return this._spec.bdCentralMargin;
 
 				default:
 					return 0;
@@ -337,7 +337,7 @@ namespace Calbevan.Barcodes
 			}
 			
 			// Right margin is added here.
-			return b.GetOffset() + b.GetWidth() + _spec.bdRightMargin * (int)_spec.bdBarExt[0];
+			return b.GetOffset() + b.GetWidth() + _spec.bdRightMargin * _spec.bdBarExt[0];
 		}
 
 		/*
@@ -349,7 +349,7 @@ namespace Calbevan.Barcodes
 		/// <returns>The number of barcode bar widths.</returns>
 		public int GetNumBarTypes()
 		{
-			return (int)this._spec.bdBarExtNum;
+			return this._spec.bdBarExtNum;
 		}
 
 		/*
@@ -361,7 +361,7 @@ namespace Calbevan.Barcodes
 		/// <returns>The number of barcode space widths.</returns>
 		public int GetNumSpaceTypes()
 		{
-			return (int)(this._spec.bdSpaceExtNum);
+			return this._spec.bdSpaceExtNum;
 		}
 
 		/*
@@ -409,7 +409,7 @@ namespace Calbevan.Barcodes
 		/// <seealso cref="Calbevan.Barcodes.BarcodeSpec_CodabarI25">CodabarI25</seealso>
 		public int GetSpaceExts(int[] acExts, int c)
 		{
-			c = Math.Min(c, (int)this._spec.bdSpaceExtNum);
+			c = Math.Min(c, this._spec.bdSpaceExtNum);
 			for (int i = 0; i < c; i++)
 			{
 				acExts[i] = this._spec.bdSpaceExt[i];
@@ -428,7 +428,7 @@ namespace Calbevan.Barcodes
 		/// indicating the barcode style.</returns>
 		public uint GetStyle()
 		{
-			return (uint)(this._spec.bdStyle);
+			return this._spec.bdStyle;
 		}
 
 		/*
@@ -507,7 +507,7 @@ namespace Calbevan.Barcodes
 		 * the string, etc.
 		 */
 		/// <summary>Sets the add-on bar code text for barcode types that can have an add-on.</summary>
-		/// <param name="value1">The add-on text to set.</param>
+		/// <param name="text">The add-on text to set.</param>
 		/// <returns>
 		/// <list type="bullet">
 		/// <item><description><b>true</b> if the add-on text was set successfully.</description></item>
@@ -520,9 +520,9 @@ namespace Calbevan.Barcodes
 		/// <seealso cref="Calbevan.Barcodes.BarcodeSpec_ISBN">ISBN</seealso>
 		/// <seealso cref="Calbevan.Barcodes.BarcodeSpec_EAN13">EAN-13</seealso>
 		/// <seealso cref="Calbevan.Barcodes.BarcodeSpec_UPCE">UPC-E</seealso>
-		public bool SetAddOnText(char[] value1)
+		public bool SetAddOnText(char[] text)
 		{
-			int cc = (value1 == null) ? 0 : value1.Length;
+			int cc = (text == null) ? 0 : text.Length;
 
 			// No pack characters, but text was still supplied?
 			if (0 == (this._spec.bdStyle & BarcodeSpec.BCS_PATCHED))
@@ -538,7 +538,7 @@ namespace Calbevan.Barcodes
 			}
 
 			// From here on the barcode type has add-ons; empty add-on text is rejected.
-			if (value1 == null || cc == 0)
+			if (text == null || cc == 0)
 			{
 				return false;
 			}
@@ -552,7 +552,7 @@ namespace Calbevan.Barcodes
 				j = 0;
 				for (; j < this._spec.bdCharNum; j++)
 				{
-					if (value1[i] == this._spec.bdCharset2[0][j + 5]._BCGETCHARCODE())
+					if (text[i] == this._spec.bdCharset2[0][j + 5]._BCGETCHARCODE())
 					{
 						break;
 					}
@@ -565,7 +565,7 @@ namespace Calbevan.Barcodes
 			}
 
 			// If the value (length) indicates a fixed-length barcode, return failure if it's too long or short.
-			if (0 != (this._spec.bdStyle2 & BarcodeSpec.BCS_FIXEDLENGTH) && cc != (int)(this._spec.bdTextLen2))
+			if (0 != (this._spec.bdStyle2 & BarcodeSpec.BCS_FIXEDLENGTH) && cc != this._spec.bdTextLen2)
 			{
 				return false;
 			}
@@ -582,7 +582,7 @@ namespace Calbevan.Barcodes
 				this._acText2 = new char[cc];
 			}
 
-			Array.Copy(value1, this._acText2, cc);
+			Array.Copy(text, this._acText2, cc);
 
 			return true;
 		}
@@ -633,7 +633,7 @@ namespace Calbevan.Barcodes
 		/// <seealso cref="Calbevan.Barcodes.BarcodeSpec_Code128">Code 128</seealso>
 		public int SetInterCharExt(int iNumModules)
 		{
-			int prev = (int)this._spec.bdInterCharExt;
+			int prev = this._spec.bdInterCharExt;
 			this._spec.bdInterCharExt = (byte)iNumModules;
 
 			return prev;
@@ -668,7 +668,7 @@ namespace Calbevan.Barcodes
 			{
 				case BarcodeClearArea.Left:
 				{
-					prev = (int)this._spec.bdLeftMargin;
+					prev = this._spec.bdLeftMargin;
 					this._spec.bdLeftMargin = (byte)iValue;
 
 					return prev;
@@ -676,7 +676,7 @@ namespace Calbevan.Barcodes
 
 				case BarcodeClearArea.Top:
 				{
-					prev = (int)this._spec.bdTopMargin;
+					prev = this._spec.bdTopMargin;
 					this._spec.bdTopMargin = (byte)iValue;
 
 					return prev;
@@ -684,7 +684,7 @@ namespace Calbevan.Barcodes
 
 				case BarcodeClearArea.Right:
 				{
-					prev = (int)this._spec.bdRightMargin;
+					prev = this._spec.bdRightMargin;
 					this._spec.bdRightMargin = (byte)iValue;
 
 					return prev;
@@ -692,7 +692,7 @@ namespace Calbevan.Barcodes
 
 				case BarcodeClearArea.Bottom:
 				{
-					prev = (int)this._spec.bdBottomMargin;
+					prev = this._spec.bdBottomMargin;
 					this._spec.bdBottomMargin = (byte)iValue;
 
 					return prev;
@@ -700,7 +700,7 @@ namespace Calbevan.Barcodes
 
 				case BarcodeClearArea.Middle:
 				{
-					prev = (int)this._spec.bdCentralMargin;
+					prev = this._spec.bdCentralMargin;
 					this._spec.bdCentralMargin = (byte)iValue;
 
 					return prev;
@@ -748,21 +748,21 @@ namespace Calbevan.Barcodes
 		 * Returns bool: true if the text was set, false if there was an error of some sort-- called with null string?
 		 */
 		/// <summary>Sets the barcode text for this barcode.</summary>
-		/// <param name="value1">The text to set; if null, the current text is unaffected and no exception is raised.</param>
+		/// <param name="text">The text to set; if null, the current text is unaffected and no exception is raised.</param>
 		/// <returns>
 		/// <list type="bullet">
 		/// <item><description><b>true</b> if the text was set successfully.</description></item>
 		/// <item><description><b>false</b> if the text is null or not valid for the current barcode type.</description></item>
 		/// </list>
 		/// </returns>
-		public bool SetText(char[] value1)
+		public bool SetText(char[] text)
 		{
-			if (value1 == null)
+			if (text == null)
 			{
 				return false;
 			}
 
-			char[] acNewValue = this._spec.ValidateData(value1, value1.Length);
+			char[] acNewValue = this._spec.ValidateData(text, text.Length);
 			if (acNewValue != null)
 			{
 				this._acText = acNewValue;
