@@ -238,12 +238,12 @@ namespace Calbevan.Barcodes.Sample1
 				if ((stream = s.OpenFile ()) == null) 
 					return;
 
-				int xres = 1; 
-				int yres = 50;
+				int barWidth = 1; 
+				int barcodeHeight = 50;
 
 				barcodeControl1.MakeImage(
 					fmts[s.FilterIndex-1], 
-					xres, yres,
+					barWidth, barcodeHeight,
 					true, false, null, 
 					stream);
 

@@ -84,8 +84,7 @@ namespace Calbevan.Barcodes.Sample2
 				if(members[i].FieldType == t)
 				{
 					BarcodeDrawFlags drawFlags = (BarcodeDrawFlags)members[i].GetValue(null);
-					BarcodeDrawFlags flagsWithoutDpiFlag = drawFlags;
-					if(flagsWithoutDpiFlag != BarcodeDrawFlags.NoDrawBackground && flagsWithoutDpiFlag != BarcodeDrawFlags.NoStretchText)
+					if(drawFlags != BarcodeDrawFlags.NoDrawBackground && drawFlags != BarcodeDrawFlags.NoStretchText)
 					{
 						listboxProperties.Items.Add(drawFlags);
 						if( (drawFlags & originalDrawFlags) != 0)
@@ -514,7 +513,7 @@ namespace Calbevan.Barcodes.Sample2
 			barcodeControl1.UseDefaultAddOnData();
 			editData.Text = barcodeControl1.Data;
 			editAddOnData.Text = barcodeControl1.AddOnData;
-			if(((int)barcodeControl1.Characteristics & (int)BarcodeCharacteristics.HasAddOn) != 0)
+			if((barcodeControl1.Characteristics & BarcodeCharacteristics.HasAddOn) != 0)
 			{
 				checkHiliteAddOn.Enabled = true;
 			}
@@ -599,9 +598,9 @@ namespace Calbevan.Barcodes.Sample2
 			{
 				if((imageStream = dlg.OpenFile()) != null)
 				{
-					int mul = 1;
-					int div = 50;
-					barcodeControl1.MakeImage(formats[dlg.FilterIndex - 1], mul, div, true, false, null, imageStream); // make image
+					int barWidth = 1;
+					int barcodeHeight = 50;
+					barcodeControl1.MakeImage(formats[dlg.FilterIndex - 1], barWidth, barcodeHeight, true, false, null, imageStream); // make image
 					imageStream.Close(); // close stream
 				}
 			}
