@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
-using System;
 using System.ComponentModel;
 using System.Text;
 using System.Web.UI;
