@@ -6,7 +6,7 @@ namespace Calbevan.Barcodes
 	 * BarcodeSymbol
 	 *
 	 * An instance of this class is used to interact with an instance of the Barcode class, which represents a
-	 * barcode. It is wrapped by the BarcodeItem instance as the back-end of the Barcode Control, but is used
+	 * barcode. It is wrapped by the Barcode instance as the back-end of the Barcode Control, but is used
 	 * by it mainly to get BarCharEnumerators, which enumerate the symbol of the barcode representing the
 	 * text.
 	 */
@@ -174,7 +174,7 @@ namespace Calbevan.Barcodes
 		/// <param name="acExts">An array of buffers receiving the values of all of the barcode's bars.</param>
 		/// <param name="c">The dimension of the acExts array parameter.</param>
 		/// <returns>The number of pattern values filled, from 0 to BCLIMIT_MAXBARTYPE.</returns>
-		/// <exception cref="ArraySizeException">If the given array has a dimension of less than 1 or greater than 2.</exception>
+		/// <exception cref="IndexOutOfRangeException">If the given array is shorter than c and the barcode has more widths.</exception>
 		/// <exception cref="ArgumentNullException">If the acExts parameter is null.</exception>
 		/// <remarks>
 		/// <para>Most barcodes (all except a few barcode types, such as the alternating, interleaved, and aperiodic, have 1 bar type).</para>
@@ -279,15 +279,15 @@ namespace Calbevan.Barcodes
 		 * Returns the clear area, or 0 if the parameter passed is invalid.
 		 */
 		/// <summary>Gets a barcode clear area value.</summary>
-		/// <param name="marginID">One of the BCLIA_XXX constants which determines which value is retrieved.</param>
+		/// <param name="marginID">The BarcodeClearArea value which determines which value is retrieved.</param>
 		/// <returns>One of:
 		/// <list type="bullet">
-		/// <item><description>The number of modules in the left quiet zone (BCLIA_LEFT).</description></item>
-		/// <item><description>The number of modules in the top quiet zone (BCLIA_TOP).</description></item>
-		/// <item><description>The number of modules in the right quiet zone (BCLIA_RIGHT).</description></item>
-		/// <item><description>The number of modules in the bottom quiet zone (BCLIA_BOTTOM).</description></item>
-		/// <item><description>The number of modules in the central gap (BCLIA_MIDDLE).</description></item>
-		/// <item><description>0, if the value doesn't match one of the BCLIA_XXX constants.</description></item>
+		/// <item><description>The number of modules in the left quiet zone (BarcodeClearArea.Left).</description></item>
+		/// <item><description>The number of modules in the top quiet zone (BarcodeClearArea.Top).</description></item>
+		/// <item><description>The number of modules in the right quiet zone (BarcodeClearArea.Right).</description></item>
+		/// <item><description>The number of modules in the bottom quiet zone (BarcodeClearArea.Bottom).</description></item>
+		/// <item><description>The number of modules in the central gap (BarcodeClearArea.Middle).</description></item>
+		/// <item><description>0, if the value doesn't match one of the BarcodeClearArea values.</description></item>
 		/// </list>
 		/// </returns>
 		public int GetMargin(BarcodeClearArea marginID)
@@ -400,13 +400,13 @@ namespace Calbevan.Barcodes
 		/// <param name="acExts">An array of buffers receiving the pattern values of all of the barcode's spaces.</param>
 		/// <param name="c">The dimension of the acExts array parameter.</param>
 		/// <returns>The number of pattern values filled, from 0 to BCLIMIT_HIGHESTSPACETYPE.</returns>
-		/// <exception cref="ArraySizeException">If the given array has a dimension of less than 1 or greater than 2.</exception>
+		/// <exception cref="IndexOutOfRangeException">If the given array is shorter than c and the barcode has more widths.</exception>
 		/// <exception cref="ArgumentNullException">If the acExts parameter is null.</exception>
 		/// <remarks>
 		/// <para>Most barcodes (with the exception of the interleaved and continuous barcode types) have 1 space type.</para>
 		/// <para>A return value of zero means that acExts does not refer to typed memory that can be changed.</para>
 		/// </remarks>
-		/// <seealso cref="Calbevan.Barcodes.BarcodeSpec_CodabarI25">CodabarI25</seealso>
+		/// <seealso cref="Calbevan.Barcodes.Codabar">Codabar</seealso>
 		public int GetSpaceExts(int[] acExts, int c)
 		{
 			c = Math.Min(c, this._spec.bdSpaceExtNum);
@@ -516,10 +516,9 @@ namespace Calbevan.Barcodes
 		/// <item><description><b>false</b> if the given length of value would result in an invalid barcode for the current barcode type.</description></item>
 		/// </list>
 		/// </returns>
-		/// <seealso cref="Calbevan.Barcodes.BarcodeSpec_UPCA">UPC-A</seealso>
-		/// <seealso cref="Calbevan.Barcodes.BarcodeSpec_ISBN">ISBN</seealso>
-		/// <seealso cref="Calbevan.Barcodes.BarcodeSpec_EAN13">EAN-13</seealso>
-		/// <seealso cref="Calbevan.Barcodes.BarcodeSpec_UPCE">UPC-E</seealso>
+		/// <seealso cref="Calbevan.Barcodes.UPCA">UPC-A</seealso>
+		/// <seealso cref="Calbevan.Barcodes.EAN13">EAN-13</seealso>
+		/// <seealso cref="Calbevan.Barcodes.UPCE">UPC-E</seealso>
 		public bool SetAddOnText(char[] text)
 		{
 			int cc = (text == null) ? 0 : text.Length;
@@ -630,7 +629,7 @@ namespace Calbevan.Barcodes
 		/// <para>For barcode types other than continuous barcodes, the inter-character extension is the width of the space between characters.</para>
 		/// <para>Because the inter-character count only applies when BCS_CONTINUOUS is set, few barcode types set this attribute.</para>
 		/// </remarks>
-		/// <seealso cref="Calbevan.Barcodes.BarcodeSpec_Code128">Code 128</seealso>
+		/// <seealso cref="Calbevan.Barcodes.Code128A">Code 128</seealso>
 		public int SetInterCharExt(int iNumModules)
 		{
 			int prev = this._spec.bdInterCharExt;
@@ -647,19 +646,19 @@ namespace Calbevan.Barcodes
 		 * Returns the previous value of the margin.
 		 */
 		/// <summary>Sets the width of a barcode clear area.</summary>
-		/// <param name="marginID">One of the values of the BCLIA_XXX constants, which determines which clear area to set.</param>
+		/// <param name="marginID">The BarcodeClearArea value which determines which clear area to set.</param>
 		/// <param name="iValue">The new width of the quiet zone or central clear area, in barcode elements ("modules").</param>
 		/// <returns>One of:
 		/// <list type="bullet">
-		/// <item><description>The old number of modules in the left quiet zone (BCLIA_LEFT).</description></item>
-		/// <item><description>The old number of modules in the top quiet zone (BCLIA_TOP).</description></item>
-		/// <item><description>The old number of modules in the right quiet zone (BCLIA_RIGHT).</description></item>
-		/// <item><description>The old number of modules in the bottom quiet zone (BCLIA_BOTTOM).</description></item>
-		/// <item><description>The old number of modules in the central gap (BCLIA_CENTER).</description></item>
-		/// <item><description>0, if &quot;marginID&quot; doesn't match one of the BCLIA_XXX constants.</description></item>
+		/// <item><description>The old number of modules in the left quiet zone (BarcodeClearArea.Left).</description></item>
+		/// <item><description>The old number of modules in the top quiet zone (BarcodeClearArea.Top).</description></item>
+		/// <item><description>The old number of modules in the right quiet zone (BarcodeClearArea.Right).</description></item>
+		/// <item><description>The old number of modules in the bottom quiet zone (BarcodeClearArea.Bottom).</description></item>
+		/// <item><description>The old number of modules in the central gap (BarcodeClearArea.Middle).</description></item>
+		/// <item><description>0, if &quot;marginID&quot; doesn't match one of the BarcodeClearArea values.</description></item>
 		/// </list>
 		/// </returns>
-		/// <seealso cref="Calbevan.Barcodes.BarcodeSpec_CodabarI25">CodabarI25</seealso>
+		/// <seealso cref="Calbevan.Barcodes.Codabar">Codabar</seealso>
 		public int SetMargin(BarcodeClearArea marginID, int iValue)
 		{
 			int prev;
