@@ -237,7 +237,7 @@ namespace Calbevan.Barcodes
 		/// <list type="bullet">
 		/// <item><description><b>null</b> if the text does not contain valid characters
 		/// for this barcode type.</description></item>
-		/// <item><description>data, if BCTS_CHECKCHAR is not set for this type of barcode.</description></item>
+		/// <item><description>data, if BCS_CHECKCHAR is not set for this type of barcode.</description></item>
 		/// <item><description>data with an appended, correct check character (if cc == textLen - 1), or
 		/// a corrected check character (if cc == textLen).</description></item>
 		/// </list>

@@ -173,7 +173,7 @@ namespace Calbevan.Barcodes
 		/// <summary>Gets the pattern values for all barcode bar widths.</summary>
 		/// <param name="acExts">An array of buffers receiving the values of all of the barcode's bars.</param>
 		/// <param name="c">The dimension of the acExts array parameter.</param>
-		/// <returns>The number of pattern values filled, from 0 to BCLIMIT_MAXBARTYPE.</returns>
+		/// <returns>The number of pattern values filled, from 0 to the number of bar widths (bdBarExtNum).</returns>
 		/// <exception cref="IndexOutOfRangeException">If the given array is shorter than c and the barcode has more widths.</exception>
 		/// <exception cref="ArgumentNullException">If the acExts parameter is null.</exception>
 		/// <remarks>
@@ -399,7 +399,7 @@ namespace Calbevan.Barcodes
 		/// <summary>Gets the pattern values for all barcode space widths.</summary>
 		/// <param name="acExts">An array of buffers receiving the pattern values of all of the barcode's spaces.</param>
 		/// <param name="c">The dimension of the acExts array parameter.</param>
-		/// <returns>The number of pattern values filled, from 0 to BCLIMIT_HIGHESTSPACETYPE.</returns>
+		/// <returns>The number of pattern values filled, from 0 to the number of space widths (bdSpaceExtNum).</returns>
 		/// <exception cref="IndexOutOfRangeException">If the given array is shorter than c and the barcode has more widths.</exception>
 		/// <exception cref="ArgumentNullException">If the acExts parameter is null.</exception>
 		/// <remarks>
