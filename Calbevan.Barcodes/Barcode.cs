@@ -679,8 +679,9 @@ namespace Calbevan.Barcodes
 		{
 			Image			image;
 
-			// Create bitmap; a transparent GIF comes out with black as its transparent colour, bars included, so GIF stays opaque
-			image = PrepareImage(barcodeWidth, barcodeHeight, isBarWidth, transparent && imageFormat != ImageFormat.Gif, textOnly);
+			// Create bitmap; a transparent GIF comes out with black as its transparent colour, bars included, and JPEG holds no alpha,
+			// so its transparent background comes out black: both stay opaque
+			image = PrepareImage(barcodeWidth, barcodeHeight, isBarWidth, transparent && imageFormat != ImageFormat.Gif && imageFormat != ImageFormat.Jpeg, textOnly);
 
 			// Save bitmap
 			try

@@ -151,7 +151,7 @@ namespace Calbevan.Barcodes.Tests
 		}
 
 		[Fact]
-		public void SaveImage_transparent_clears_the_background_of_a_png_and_keeps_a_gif_opaque()
+		public void SaveImage_transparent_clears_the_background_of_a_png_and_keeps_a_gif_and_a_jpeg_opaque()
 		{
 			Barcode b = new Barcode(BarcodeType.CODE39);
 			b.Data = "T1";
@@ -171,6 +171,8 @@ namespace Calbevan.Barcodes.Tests
 			Assert.Contains("[CDATA[T1]]", Decoder.Zbar(path));
 
 			b.SaveImage(ImageFormat.Gif, 2, 50, true, true, null, path);
+			Assert.Contains("[CDATA[T1]]", Decoder.Zbar(path));
+			b.SaveImage(ImageFormat.Jpeg, 2, 50, true, true, null, path);
 			Assert.Contains("[CDATA[T1]]", Decoder.Zbar(path));
 			System.IO.File.Delete(path);
 		}
