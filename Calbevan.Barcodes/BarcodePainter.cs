@@ -359,40 +359,40 @@ namespace Calbevan.Barcodes
 				yOffset = -fm.CellAscent;
 			}
 			string str = new string(text, off, len);
-			StringFormat format = new StringFormat(StringFormatFlags.NoWrap);
-			if ((align & TA_RIGHT) != 0)
+			using (StringFormat format = new StringFormat(StringFormatFlags.NoWrap))
 			{
-				format.Alignment = StringAlignment.Far;
-			}
-			else if ((align & TA_CENTER) != 0)
-			{
-				format.Alignment = StringAlignment.Center;
-			}
-			else
-			{
-				format.Alignment = StringAlignment.Near;
-			}
-			if (_pageFactor == 1f)
-			{
-				g.DrawString(str, font, brush, x, y + yOffset, format);
-				format.Dispose();
-				return;
-			}
+				if ((align & TA_RIGHT) != 0)
+				{
+					format.Alignment = StringAlignment.Far;
+				}
+				else if ((align & TA_CENTER) != 0)
+				{
+					format.Alignment = StringAlignment.Center;
+				}
+				else
+				{
+					format.Alignment = StringAlignment.Near;
+				}
+				if (_pageFactor == 1f)
+				{
+					g.DrawString(str, font, brush, x, y + yOffset, format);
+					return;
+				}
 
-			// The page unit rides in the world transform (Mono), where libgdiplus sizes text a second time, rounds its
-			// positions to whole units and, on a printer, places it in points: the text goes as a path, laid out in
-			// device pixels and brought to world units, which is filled as the bars are.
-			using (GraphicsPath path = new GraphicsPath())
-			{
-				path.AddString(str, font.FontFamily, (int) font.Style, EmPixels(font), new PointF(x * _pageFactor, (y + yOffset) * _pageFactor), format);
-				using (Matrix toWorld = new Matrix(1f / _pageFactor, 0f, 0f, 1f / _pageFactor, 0f, 0f))
-					path.Transform(toWorld);
-				SmoothingMode smoothing = g.SmoothingMode;
-				g.SmoothingMode = SmoothingMode.AntiAlias;
-				g.FillPath(brush, path);
-				g.SmoothingMode = smoothing;
+				// The page unit rides in the world transform (Mono), where libgdiplus sizes text a second time, rounds its
+				// positions to whole units and, on a printer, places it in points: the text goes as a path, laid out in
+				// device pixels and brought to world units, which is filled as the bars are.
+				using (GraphicsPath path = new GraphicsPath())
+				{
+					path.AddString(str, font.FontFamily, (int) font.Style, EmPixels(font), new PointF(x * _pageFactor, (y + yOffset) * _pageFactor), format);
+					using (Matrix toWorld = new Matrix(1f / _pageFactor, 0f, 0f, 1f / _pageFactor, 0f, 0f))
+						path.Transform(toWorld);
+					SmoothingMode smoothing = g.SmoothingMode;
+					g.SmoothingMode = SmoothingMode.AntiAlias;
+					g.FillPath(brush, path);
+					g.SmoothingMode = smoothing;
+				}
 			}
-			format.Dispose();
 		}
 
 		/// <summary>The font's em size in device pixels; world units are carried in the transform by the page factor.</summary>
